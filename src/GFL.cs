@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A component with no members.
+/// </summary>
+public class GFL : MonoBehaviour {
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class OutputText : MonoBehaviour {
+	private string format;
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	public GameObject cam;
+	public float posZ;
+	// Update is called once per frame
+	void Update () {
+		
+		// Shows the z of the menu camera's LineOfObj each frame; cam must carry a MenuCam.
+		posZ = cam.GetComponent<MenuCam>().LineOfObj.position.z;
+		format = posZ.ToString();
+		gameObject.GetComponent<GUIText>().text = format;
+	}
+}
