@@ -19,8 +19,8 @@ public class ModelSpawnTrigg : MonoBehaviour {
 	void OnTriggerStay(Collider model)
 	{
 		if(model.gameObject.tag == "Target")
-			MenuCam.spawnEmpty = false;
+			MenuCamUI.spawnEmpty = false;
 		else
-			MenuCam.spawnEmpty = true;
+			MenuCamUI.spawnEmpty = true;
 	}
 }

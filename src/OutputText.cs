@@ -12,8 +12,8 @@ public class OutputText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Shows the z of the menu camera's LineOfObj each frame; cam must carry a MenuCam.
-		posZ = cam.GetComponent<MenuCam>().LineOfObj.position.z;
+		// Shows the z of the menu camera's LineOfObj each frame; cam must carry a MenuCamUI.
+		posZ = cam.GetComponent<MenuCamUI>().LineOfObj.position.z;
 		format = posZ.ToString();
 		gameObject.GetComponent<GUIText>().text = format;
 	}

@@ -19,7 +19,7 @@ public class ShutDown : MonoBehaviour
 		st.AddComponent<Rigidbody>().mass = 5;
 		st.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
 		cam = Object.FindObjectOfType<Camera> ();
-		alive = false;
+		alive = true;
 	}
 	
 	

@@ -74,14 +74,14 @@ public class TCamForDes : MonoBehaviour
 												// Both positions are saved before the camera is
 												// detached, because after SetParent(null) the local
 												// position no longer refers to the old parent.
-												gameObject.GetComponent<MenuCam> ().startPosA = transform.position;
-												gameObject.GetComponent<MenuCam> ().returnCapPos = transform.localPosition;
+												gameObject.GetComponent<MenuCamUI> ().startPosA = transform.position;
+												gameObject.GetComponent<MenuCamUI> ().returnCapPos = transform.localPosition;
 												gameObject.transform.SetParent (null);
 												// The menu is placed at a height of 15 over posCam,
 												// turned 90 degrees from the parent's yaw.
-												Camera.main.GetComponent<MenuCam> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
-												MenuCam.value = MenuCam.Menu.gamePause;
-												gameObject.GetComponent<MenuCam> ().enabled = true;
+												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
+												MenuCamUI.value = MenuCamUI.Menu.gamePause;
+												gameObject.GetComponent<MenuCamUI> ().enabled = true;
 												gameObject.GetComponent<TCamForDes> ().enabled = false;
 										}
 										if (hit.collider.gameObject.name == "Slomo") {
@@ -122,12 +122,12 @@ public class TCamForDes : MonoBehaviour
 										if (hit.collider.gameObject.name == "Esc") {
 												CAM.GetComponent<camTest> ().enabled = false;
 												CAM.GetComponent<TouchCam> ().enabled = false;
-												gameObject.GetComponent<MenuCam> ().startPosA = transform.position;
-												gameObject.GetComponent<MenuCam> ().returnCapPos = transform.localPosition;
+												gameObject.GetComponent<MenuCamUI> ().startPosA = transform.position;
+												gameObject.GetComponent<MenuCamUI> ().returnCapPos = transform.localPosition;
 												gameObject.transform.SetParent (null);
-												Camera.main.GetComponent<MenuCam> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
-												MenuCam.value = MenuCam.Menu.gamePause;
-												gameObject.GetComponent<MenuCam> ().enabled = true;
+												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
+												MenuCamUI.value = MenuCamUI.Menu.gamePause;
+												gameObject.GetComponent<MenuCamUI> ().enabled = true;
 												gameObject.GetComponent<TCamForDes> ().enabled = false;
 										}
 										if (hit.collider.gameObject.name == "Fire") {
