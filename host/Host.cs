@@ -170,7 +170,7 @@ public class Host {
 			quit = true;
 			return false;
 		case "look":
-			output.Write(Look(w.Length > 1 ? w[1] : null));
+			output.Write(Look(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null));
 			return !quit;
 		default:
 			output.WriteLine("unknown command: " + w[0]);

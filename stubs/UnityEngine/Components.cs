@@ -68,9 +68,9 @@ namespace UnityEngine {
 		public float spatialBlend;
 		public bool playOnAwake = true;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
-		[NonSerialized] float started = float.NegativeInfinity;
-		public void Play() { started = Time.unscaledTime; }
-		public bool isPlaying { get { return clip != null && Time.unscaledTime - started < clip.length / Math.Abs(pitch); } }
+		[NonSerialized] float playedAt = float.NegativeInfinity;
+		public void Play() { playedAt = Time.unscaledTime; }
+		public bool isPlaying { get { return clip != null && Time.unscaledTime - playedAt < clip.length / Math.Abs(pitch); } }
 	}
 
 	/// <summary>Plays from its start (when its object wakes) and is alive while its duration has not passed.</summary>

@@ -116,8 +116,7 @@ namespace UnityEngine {
 		public float steerAngle;
 		public float motorTorque;
 		public float brakeTorque;
-		public float rpm { get { return spin; } }
-		[NonSerialized] float spin;
+		public float rpm { get; internal set; }
 		internal override Bounds WorldBounds() { return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2); }
 		internal override float Cast(Ray ray, out Vector3 normal) { return SphereCollider.SphereCast(transform.TransformPoint(center), radius, ray, out normal); }
 		/// <summary>The wheel's transform pose, turned by the steer angle.</summary>
