@@ -341,7 +341,7 @@ public static class Scenes {
 		sd.st = st;
 		NOSlow slow = c.AddComponent<NOSlow>();
 		slow.telo = hips;
-		slow.porog = 0.5f;
+		slow.porog = 0.01f;
 		return c;
 	}
 
