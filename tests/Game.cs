@@ -52,6 +52,7 @@ public abstract class Game {
 	protected static T Get<T>(string path) { return Find(path).GetComponent<T>(); }
 	protected static TCamUI Cam { get { return Get<TCamUI>("CamHolder"); } }
 	protected static float Yaw { get { return Camera.main.transform.eulerAngles.y; } }
+	protected static void Close(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
 	protected static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 
 	/// <summary>An inactive root for a setup; activate it once its fields are wired.</summary>
