@@ -80,8 +80,8 @@ public class BDES4BOX : MonoBehaviour {
 		bandosG = new List<GameObject>(); 
 
 		Ray ray = new Ray(transform.position, transform.forward);
-		// The same ray is cast three times; each cast returns the same collider, so Trigg fills
-		// origin, then origin1, then origin2 from the same parent.
+		// The same ray is cast three times; Trigg moves the collected pieces to layer 2 (Ignore
+		// Raycast), so each cast reaches the next group and fills origin, origin1, then origin2.
 		if (Physics.Raycast (ray, out hit, 300)) {
 
 			Debug.DrawLine (ray.origin, hit.point);

@@ -5,44 +5,6 @@ using Xunit;
 
 /// <summary>Components that no written scene holds (J17 to J24), each in a small setup of objects.</summary>
 public class Setups : Game {
-	/// <summary>A camera under a holder with TCamUI (off), as ListTest expects, looking along -x.</summary>
-	protected static TCamUI Viewer() {
-		GameObject holder = Root("CamHolder", new Vector3(5, 1, 0));
-		With<TCamUI>(holder).enabled = false;
-		GameObject cam = Child("Main Camera", holder, Vector3.zero);
-		cam.tag = "MainCamera";
-		With<Camera>(cam);
-		holder.transform.rotation = Quaternion.Euler(0, 270, 0);
-		holder.SetActive(true);
-		return holder.GetComponent<TCamUI>();
-	}
-
-	/// <summary>Pieces with a MeshCollider, a SphereCollider, an AudioSource and a disabled SoundTest.</summary>
-	protected static GameObject Piece(GameObject group, Vector3 local, float size = 0.25f) {
-		GameObject p = Child("p", group, local);
-		p.transform.localScale = Vector3.one * size;
-		With<MeshCollider>(p);
-		With<SphereCollider>(p);
-		With<AudioSource>(p);
-		With<SoundTest>(p).enabled = false;
-		return p;
-	}
-
-	/// <summary>A figure root with torso parts "4" and "5" (layer 8, tag fl), each of three groups one behind the other along x.</summary>
-	protected static GameObject Body<T>() where T : Component {
-		GameObject fig = Root("Fig", Vector3.zero);
-		With<Rigidbody>(fig).isKinematic = true;
-		for (int k = 4; k <= 5; k++) {
-			GameObject part = Child(k.ToString(), fig, new Vector3(0, 2 - 0.2f * k, 0));
-			part.layer = 8;
-			part.tag = "fl";
-			With<tulo>(part);
-			for (int g = 0; g < 3; g++) Piece(Child("g" + g, part, new Vector3(0.3f - 0.3f * g, 0, 0)), Vector3.zero);
-		}
-		With<T>(fig);
-		return fig;
-	}
-
 	static GameObject Bullet(Vector3 at) {
 		GameObject b = Root("Bullet", at);
 		b.transform.rotation = Quaternion.Euler(0, 270, 0);
