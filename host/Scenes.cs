@@ -351,40 +351,29 @@ public static class Scenes {
 		cam.tag = "MainCamera";
 		cam.transform.rotation = Quaternion.Euler(15, 0, 0);
 		cam.AddComponent<Camera>();
-		GameObject car = Vehicle("Car", -3, out WheelCollider[] fc, out Transform[] fv, out WheelCollider[] bc, out Transform[] bv);
-		GCarScript g = car.AddComponent<GCarScript>();
-		g.frontCols = fc; g.datafront = fv; g.backCols = bc; g.databack = bv;
-		g.centerOfMass = car.transform.Find("centerOfMass");
-		g.maxSpeed = 300; g.brakeSpeed = 1000;
-		g.LFC = Joint<HingeJoint>(car, "LFC"); g.RFC = Joint<HingeJoint>(car, "RFC");
-		g.LBC = Joint<HingeJoint>(car, "LBC"); g.RBC = Joint<HingeJoint>(car, "RBC");
-		g.LFD = Joint<ConfigurableJoint>(car, "LFD"); g.RFD = Joint<ConfigurableJoint>(car, "RFD");
+		GCarScript g = Vehicle<GCarScript>("Car", -3);
+		GameObject car = g.gameObject;
 		HodorSystem h = car.AddComponent<HodorSystem>();
-		h.LBW = bc[0]; h.RBW = bv[1];
-		h.LFW = fv[0]; h.RFW = fv[1];
+		h.LBW = g.backCols[0]; h.RBW = g.databack[1];
+		h.LFW = g.datafront[0]; h.RFW = g.datafront[1];
 		foreach (FieldInfo f in typeof(HodorSystem).GetFields()) {
 			if (f.FieldType == typeof(Transform) && (Transform)f.GetValue(h) == null) {
 				f.SetValue(h, Obj(f.Name, car.transform, f.Name.EndsWith("Target") ? new Vector3(0.3f, 0.1f, 0.5f) : new Vector3(0, 0.2f, 0)).transform);
 			}
 		}
-		GameObject touch = Vehicle("TouchCar", 3, out fc, out fv, out bc, out bv);
-		MobGcar m = touch.AddComponent<MobGcar>();
-		m.frontCols = fc; m.datafront = fv; m.backCols = bc; m.databack = bv;
-		m.centerOfMass = touch.transform.Find("centerOfMass");
-		m.maxSpeed = 300; m.brakeSpeed = 1000; m.sens = 0.05f;
-		m.LFC = Joint<HingeJoint>(touch, "LFC"); m.RFC = Joint<HingeJoint>(touch, "RFC");
-		m.LBC = Joint<HingeJoint>(touch, "LBC"); m.RBC = Joint<HingeJoint>(touch, "RBC");
-		m.LFD = Joint<ConfigurableJoint>(touch, "LFD"); m.RFD = Joint<ConfigurableJoint>(touch, "RFD");
-		return new[] { floor, cam, car, touch };
+		MobGcar m = Vehicle<MobGcar>("TouchCar", 3);
+		m.sens = 0.05f;
+		return new[] { floor, cam, car, m.gameObject };
 	}
 
-	static T Joint<T>(GameObject car, string name) where T : Component { return Obj(name, car.transform, Vector3.zero).AddComponent<T>(); }
-
-	static GameObject Vehicle(string name, float x, out WheelCollider[] front, out Transform[] frontVis, out WheelCollider[] back, out Transform[] backVis) {
+	/// <summary>A car with its driving script; GCarScript and MobGcar name their wheels, joints and settings alike.</summary>
+	static T Vehicle<T>(string name, float x) where T : Component {
 		GameObject car = Root(name, new Vector3(x, 0.5f, 0));
 		car.AddComponent<Rigidbody>().mass = 1000;
 		Box("Body", car.transform, new Vector3(0, 0.2f, 0), new Vector3(1.6f, 0.4f, 3));
-		Obj("centerOfMass", car.transform, new Vector3(0, -0.2f, 0));
+		T script = car.AddComponent<T>();
+		Action<string, object> set = (field, value) => typeof(T).GetField(field).SetValue(script, value);
+		set("centerOfMass", Obj("centerOfMass", car.transform, new Vector3(0, -0.2f, 0)).transform);
 		string[] n = { "LF", "RF", "LB", "RB" };
 		WheelCollider[] w = new WheelCollider[4];
 		Transform[] v = new Transform[4];
@@ -393,10 +382,16 @@ public static class Scenes {
 			w[i] = Obj(n[i] + "Wheel", car.transform, at).AddComponent<WheelCollider>();
 			w[i].radius = 0.35f;
 			v[i] = Piece(n[i] + "Vis", car.transform, at, Vector3.one * 0.7f).transform;
+			set(n[i] + "C", Obj(n[i] + "C", car.transform, at).AddComponent<HingeJoint>());
+			if (i < 2) set(n[i] + "D", Obj(n[i] + "D", car.transform, at).AddComponent<ConfigurableJoint>());
 		}
-		front = new[] { w[0], w[1] }; frontVis = new[] { v[0], v[1] };
-		back = new[] { w[2], w[3] }; backVis = new[] { v[2], v[3] };
-		return car;
+		set("frontCols", new[] { w[0], w[1] });
+		set("datafront", new[] { v[0], v[1] });
+		set("backCols", new[] { w[2], w[3] });
+		set("databack", new[] { v[2], v[3] });
+		set("maxSpeed", 300f);
+		set("brakeSpeed", 1000f);
+		return script;
 	}
 
 	/// <summary>What the scene's UI event does when a shown control is pressed; false when it is not shown.</summary>

@@ -2,7 +2,6 @@
 // Transform) and for the player loop that drives the scripts (Engine): a plain engine so the
 // game's scripts run here. Engine is this stand-in's own entry point for the host and the tests.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -31,7 +30,6 @@ namespace UnityEngine {
 		}
 		public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.Kill(obj); }
 
-		public static T Instantiate<T>(T original) where T : Object { return Engine.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
 			return Engine.Clone(original, position, rotation);
 		}
@@ -134,10 +132,8 @@ namespace UnityEngine {
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		internal virtual void Awoken() { }
 	}
@@ -158,7 +154,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour { }
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		[NonSerialized] internal Transform parentT;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 		Vector3 lp;
@@ -178,7 +174,6 @@ namespace UnityEngine {
 			set { lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
@@ -201,7 +196,6 @@ namespace UnityEngine {
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		/// <summary>A child by name, or by a path of names ("A/B"), inactive ones too.</summary>
 		public Transform Find(string path) {
 			Transform t = this;
@@ -387,18 +381,16 @@ namespace UnityEngine {
 			return null;
 		}
 
-		internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object {
-			GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
+		internal static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+			GameObject src = original as GameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(src, null, map);
 			foreach (KeyValuePair<Object, Object> p in map.ToList()) {
 				if (p.Key is Component c) CopyFields(c, (Component)p.Value, map);
 			}
 			copy.name = src.name + "(Clone)";
-			if (position.HasValue) {
-				copy.transform.localPosition = position.Value;
-				copy.transform.localRotation = rotation.Value;
-			}
+			copy.transform.localPosition = position;
+			copy.transform.localRotation = rotation;
 			if (src.self) copy.SetActive(true);
 			return (T)map[original];
 		}
@@ -441,8 +433,8 @@ namespace UnityEngine {
 				for (int i = 0; i < a.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
 				return n;
 			}
-			if (v is IList list && v.GetType().IsGenericType) {
-				IList n = (IList)Activator.CreateInstance(v.GetType());
+			if (v is System.Collections.IList list && v.GetType().IsGenericType) {
+				System.Collections.IList n = (System.Collections.IList)Activator.CreateInstance(v.GetType());
 				foreach (object e in list) n.Add(Remap(e, map));
 				return n;
 			}

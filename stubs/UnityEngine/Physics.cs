@@ -108,8 +108,6 @@ namespace UnityEngine {
 		internal override float Cast(Ray ray, out Vector3 normal) { return BoxCast(Local(), ray, out normal); }
 	}
 
-	public struct WheelHit { }
-
 	public class WheelCollider : Collider {
 		public Vector3 center;
 		public float radius = 0.5f;
@@ -146,7 +144,6 @@ namespace UnityEngine {
 			case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) {
 			Vector3 d = transform.position - explosionPosition;

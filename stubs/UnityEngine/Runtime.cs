@@ -35,7 +35,6 @@ namespace UnityEngine {
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
@@ -63,7 +62,6 @@ namespace UnityEngine {
 			}
 		}
 		public static void Save() { File.WriteAllLines(Path, All.Select(p => p.Key + "\t" + p.Value)); }
-		public static void DeleteAll() { All.Clear(); }
 		public static bool HasKey(string key) { return All.ContainsKey(key); }
 		public static void SetFloat(string key, float value) { All[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 		public static void SetInt(string key, int value) { All[key] = value.ToString(CultureInfo.InvariantCulture); }
