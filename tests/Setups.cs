@@ -111,21 +111,37 @@ public class Setups : Game {
 		Assert.False(Find("Bullet(Clone)").GetComponent<Rigidbody>().isKinematic);
 	}
 
-	[Fact]
-	public void J20_TheEarlierMenuCameraStartsSelectsHandsOverAndSlidesYesNo() {
-		GameObject mainM = Root("MainM", new Vector3(0, 5, 0));
-		foreach (string n in new[] { "Start", "Options", "SelectStart", "Exit" }) {
-			GameObject b = Child(n, mainM, new Vector3(n == "Start" ? -1.5f : n == "Options" ? -0.5f : n == "Exit" ? 0.5f : 1.5f, -1, 4));
-			With<CapsuleCollider>(b).radius = 0.2f;
-		}
-		GameObject exit = mainM.transform.Find("Exit").gameObject;
+	/// <summary>Yes and No with their shown and hidden places, under a button that opens them.</summary>
+	static void YesNo(GameObject button) {
 		foreach (string n in new[] { "Yes", "No", "YesPos", "NoPos", "YesHidPos", "NoHidPos" }) {
-			GameObject g = Child(n, exit, new Vector3(n.StartsWith("Yes") ? -0.3f : 0.3f, n.Contains("Hid") ? -3 : n.Contains("Pos") ? -0.5f : -3, 0));
+			GameObject g = Child(n, button, new Vector3(n.StartsWith("Yes") ? -0.3f : 0.3f, n.Length < 4 || n.Contains("Hid") ? -3 : -0.5f, 0));
 			if (n.Length < 4) { With<BoxCollider>(g).size = new Vector3(0.4f, 0.2f, 0.1f); With<MeshRenderer>(g); }
 		}
+	}
+	static GameObject Button(string name, GameObject parent, Vector3 local) {
+		GameObject b = Child(name, parent, local);
+		With<CapsuleCollider>(b).radius = 0.2f;
+		return b;
+	}
+	static GameObject PauseMenu() {
+		GameObject p = Root("PMenu", new Vector3(-15, 15, 0));
+		Button("Restart", p, new Vector3(-0.6f, -1, 4));
+		YesNo(Button("ToMainM", p, new Vector3(0.6f, -1, 4)));
+		foreach (string n in new[] { "Exit", "ExSP", "ExNP" }) Child(n, p, new Vector3(1.5f, -1, 4));
+		p.SetActive(true);
+		return p;
+	}
+
+	[Fact]
+	public void J20_TheEarlierMenuCameraRunsTheMenuTheLineTheRoundThePauseAndBack() {
+		GameObject mainM = Root("MainM", new Vector3(0, 5, 0));
+		Button("Start", mainM, new Vector3(-1, -1, 4));
+		GameObject exit = Button("Exit", mainM, new Vector3(1, -1, 4));
+		YesNo(exit);
 		GameObject line = Root("Line", new Vector3(6, 3.5f, 0));
 		Child("a", line, Vector3.zero);
 		Child("b", line, new Vector3(0, 0, -8));
+		Button("SelectStart", line, new Vector3(0, -1, -3));
 		GameObject spawn = Root("Spawn", new Vector3(-15, 0, 0));
 		Child("stick", spawn, new Vector3(0, 1, 0));
 		GameObject rig = Root("CAM", new Vector3(-15, 1, 0));
@@ -134,7 +150,8 @@ public class Setups : Game {
 		tc.enabled = false;
 		tc.camPivot = spawn.transform.GetChild(0);
 		GameObject posCam = Child("posCam", rig, new Vector3(0, 0.8f, -5));
-		GameObject model = Root("Model", Vector3.zero);
+		GameObject model = Child("Model", Root("Prefabs", Vector3.zero), Vector3.zero);
+		With<MeshCollider>(Child("m", model, Vector3.zero));
 		GameObject cam = Root("Menu Camera", Vector3.zero);
 		cam.tag = "MainCamera";
 		With<Camera>(cam);
@@ -160,12 +177,30 @@ public class Setups : Game {
 		Input.SetTouches(Finger(new Vector2(700, 300), TouchPhase.Moved, new Vector2(-20, 0)));
 		Frames(60);
 		Assert.Equal(8, line.transform.position.z, 2);
-		m.MainM.rotation = Quaternion.identity;
-		MenuCamUIC.value = MenuCamUIC.Menu.selectStart;
+		TapAt(line.transform.Find("SelectStart").position);
 		Frames(300);
-		Assert.NotNull(Find("Model(Clone)"));
+		GameObject first = Find("Model(Clone)");
 		Assert.Equal(rig.transform, cam.transform.parent);
 		Assert.True(cam.GetComponent<TCamUI>().enabled);
+		m.PMenu = PauseMenu();
+		MenuCamUIC.value = MenuCamUIC.Menu.gamePause;
+		Frames(120);
+		Close(m.PMenu.transform.position, cam.transform.position);
+		TapAt(m.PMenu.transform.Find("Restart").position);
+		Frames(2);
+		Assert.True(first == null);
+		Assert.NotNull(Find("Model(Clone)"));
+		Assert.Equal(MenuCamUIC.Menu.ingame, MenuCamUIC.value);
+		m.PMenu = PauseMenu();
+		MenuCamUIC.value = MenuCamUIC.Menu.gamePause;
+		Frames(80);
+		TapAt(m.PMenu.transform.Find("ToMainM").position);
+		Frames(40);
+		TapAt(Find("PMenu/ToMainM/Yes").transform.position);
+		Frames(120);
+		Assert.Equal(MenuCamUIC.Menu.toMainm, MenuCamUIC.value);
+		Close(mainM.transform.position, cam.transform.position);
+		Assert.Null(Find("Model(Clone)"));
 	}
 
 	[Fact]

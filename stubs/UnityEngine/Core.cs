@@ -259,7 +259,6 @@ namespace UnityEngine {
 
 		/// <summary>One frame: the fixed steps that scaled time allows, Update, OnRenderImage, due destroys.</summary>
 		public static void Frame() {
-			Input.BeginFrame();
 			float dt = frameTime * Time.timeScale;
 			Time.time += dt;
 			Time.unscaledTime += frameTime;

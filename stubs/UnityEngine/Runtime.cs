@@ -109,7 +109,6 @@ namespace UnityEngine {
 			scroll = Vector2.zero;
 		}
 
-		internal static void BeginFrame() { }
 		internal static void EndFrame() {
 			fingers = new Touch[0];
 			was = new HashSet<KeyCode>(held);
