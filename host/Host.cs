@@ -50,7 +50,7 @@ public class Host {
 		if (w.Length > at + 1 && float.TryParse(w[at], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) {
 			return new Vector2(x, F(w[at + 1]));
 		}
-		GameObject g = w.Length > at ? Engine.Find(w[at], false) : null;
+		GameObject g = w.Length > at ? GameObject.Find(w[at]) : null;
 		if (g == null || Camera.main == null) {
 			output.WriteLine("nothing named " + (w.Length > at ? w[at] : "") + " is shown");
 			return null;

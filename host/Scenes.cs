@@ -396,7 +396,7 @@ public static class Scenes {
 
 	/// <summary>What the scene's UI event does when a shown control is pressed; false when it is not shown.</summary>
 	public static bool Press(string name) {
-		GameObject g = Engine.Find(name, false);
+		GameObject g = GameObject.Find(name);
 		GameObject holder = Engine.Find("CamHolder", true);
 		if (g == null || holder == null) return false;
 		TCamUI t = holder.GetComponent<TCamUI>();
@@ -411,7 +411,7 @@ public static class Scenes {
 
 	/// <summary>Moves a shown slider or toggle and runs its event.</summary>
 	public static bool Set(string name, float value) {
-		GameObject g = Engine.Find(name, false);
+		GameObject g = GameObject.Find(name);
 		GameObject holder = Engine.Find("CamHolder", true);
 		if (g == null || holder == null) return false;
 		SVAL s = holder.GetComponent<SVAL>();

@@ -38,7 +38,6 @@ namespace UnityEngine {
 		readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		public Material(Shader shader) { this.shader = shader; }
 		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-		public Vector4 GetVector(string name) { Vector4 v; vectors.TryGetValue(name, out v); return v; }
 	}
 	public class RenderTexture : Object {
 		public int width, height;

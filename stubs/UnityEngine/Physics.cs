@@ -184,7 +184,6 @@ namespace UnityEngine {
 	public struct JointMotor {
 		public float targetVelocity;
 		public float force;
-		public bool freeSpin;
 	}
 	public class Joint : Component {
 		public Rigidbody connectedBody;
