@@ -141,6 +141,10 @@ public static class Scenes {
 		back.transform.localRotation = select.transform.localRotation = Quaternion.Euler(0, 90, 0);
 
 		GameObject spawn = Trigger<ModelSpawnTrigg>("DesModelSpawPos", new Vector3(-15, 0, 0), new Vector3(2, 0.2f, 2));
+		GameObject area = Root("PlayArea", spawn.transform.position);
+		foreach (Vector3 side in new[] { Vector3.right, -Vector3.right, Vector3.forward, Vector3.back }) {
+			Box("Wall", area.transform, side * 30 + Vector3.up * 30, side.x != 0 ? new Vector3(1, 60, 61) : new Vector3(61, 60, 1)).tag = "Walls";
+		}
 		GameObject pivot = Root("SpPivot", new Vector3(-15, 1, 0));
 		GameObject cam = Root("CAM", new Vector3(-15, 1, 0));
 		cam.transform.rotation = Quaternion.Euler(0, 270, 0);
@@ -215,7 +219,7 @@ public static class Scenes {
 		tcam.trig = Sound(holderCam, "trig", 0.3f);
 		sval.canvas = opt;
 		sval.am = mixer;
-		return new[] { floor, svet, mainM, line, selPos, holder, spawn, pivot, cam, holderCam, canv };
+		return new[] { floor, svet, mainM, line, selPos, holder, spawn, area, pivot, cam, holderCam, canv };
 	}
 
 	static GameObject Effect(string name, Transform parent) {

@@ -57,13 +57,11 @@ public class BDES4SLO : MonoBehaviour {
 
 				if (hit.collider.transform.GetComponent<SphereCollider> ()) {
 
-					// gertva1 keeps its first value; later frames still call Trigg, which fills
-					// the next empty slot.
+					// gertva1 keeps its first value, and only that first target fills a slot here.
 					if (gertva1 == null) { gertva1 = hit.collider.transform; 
 
-					 }
-
 					Trigg (gertva1);
+					 }
 
 		
 					CEL1 = hit.collider.transform.root.gameObject;
@@ -93,7 +91,8 @@ public class BDES4SLO : MonoBehaviour {
 						CEL2 = hito.collider.transform.root.gameObject;
 						
 					
-			} else  if (origin != null) { FullDes ();  }
+			// Without a second target it breaks what it has; once CEL2 is set, the third block does.
+			} else  if (origin != null && CEL2 == null) { FullDes ();  }
 					
 			}
 			

@@ -80,13 +80,17 @@ public class GameJobs : Game {
 	public void J5_ShootingAFigurePartBreaksItsGroupAndSplitsTheUnsupportedParts() {
 		Play();
 		ToRound();
-		Do("tap Figure(Clone)/8", "wait 5");
+		// Part 2 is above the camera: the shot ends on the play area's wall, as BDES4BOX expects.
+		Do("tap Figure(Clone)/2", "wait 5");
 		GameObject fig = Find("Figure(Clone)");
+		Assert.Null(fig.transform.Find("2"));
+		Assert.NotNull(Cam.ListofDes.Single(d => d != fig).transform.Find("1"));
+		Do("tap Figure(Clone)/8", "wait 5");
 		Assert.Null(fig.transform.Find("8"));
 		Assert.Null(fig.transform.Find("1"));
 		Assert.Null(fig.transform.Find("RArm"));
 		Assert.NotNull(fig.transform.Find("9"));
-		GameObject top = Cam.ListofDes.Single(d => d != fig && d.transform.Find("1") != null);
+		GameObject top = Cam.ListofDes.Single(d => d != fig && d.transform.Find("3") != null);
 		Assert.NotNull(top.transform.Find("7"));
 		Assert.NotNull(top.transform.Find("RArm"));
 		Assert.False(top.GetComponent<Rigidbody>().isKinematic);

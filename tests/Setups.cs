@@ -28,11 +28,20 @@ public class Setups : Game {
 		Component c = b.AddComponent(bullet);
 		bullet.GetField("BAM").SetValue(c, bam);
 		if (c is BDES4SLO slo) {
-			Time.timeScale = 0.05f;
+			Time.timeScale = 0.03f;
 			slo.shotSlo = true;
 		}
+		ListTest list = fig.GetComponent<ListTest>();
 		b.SetActive(true);
 		Frames(90);
+		Assert.Empty(Engine.errors);
+		if (c is BDES4SLO) {
+			// The groups come into range on different frames: each fills one slot, one breakup frees them
+			// (the struck piece goes) and reports each once.
+			Assert.Equal(3, list.detals.Count);
+			Assert.Single(Engine.objects, o => o.name == "BAM(Clone)");
+			Assert.Equal(2, Engine.objects.Count(o => o.name == "p" && o.transform.parent == null));
+		}
 		GameObject part = fig.transform.Find("5") == null ? null : fig.transform.Find("5").gameObject;
 		Assert.Null(part);
 		Assert.Null(fig.transform.Find("4"));
