@@ -21,7 +21,8 @@ public class AddAudio : MonoBehaviour {
 			foreach(MeshCollider mc in mcols)
 			{
 				
-				mc.gameObject.AddComponent<SoundTest>();
+				// A piece that has its SoundTest already keeps that one.
+				if (!mc.GetComponent<SoundTest>()) { mc.gameObject.AddComponent<SoundTest>(); }
 				mc.gameObject.GetComponent<SoundTest>().enabled = false;
 				// This assumes SoundTest brings an AudioSource with it; the clip is set to play
 				// only on demand, fully 3D, at 0.15 volume.

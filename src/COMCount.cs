@@ -20,9 +20,8 @@ public class COMCount : MonoBehaviour {
 			{
 				if(t.gameObject.name == "Nesu")
 				{
-					// AddComponent runs on every pass, so running it repeatedly stacks extra
-					// FloorM components.
-					t.gameObject.AddComponent<FloorM>();
+					// An object that has its FloorM already keeps that one and only gets the count.
+					if(!t.GetComponent<FloorM>()) { t.gameObject.AddComponent<FloorM>(); }
 					t.gameObject.GetComponent<FloorM>().koms = t.childCount;
 				}
 			}

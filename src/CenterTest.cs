@@ -19,8 +19,9 @@ public class CenterTest : MonoBehaviour {
 	public void CenterofMass(GameObject gO)
 	{
 		SphereCollider[] scs = gO.GetComponentsInChildren<SphereCollider>();
-		// With no sphere colliders, count is zero and the division below gives NaN.
+		// With no sphere colliders, count is zero and the centre of mass is left as it is.
 		float count = scs.Length;
+		if (count == 0) { reCenter = false; return; }
 		// A temporary object holds the running sum, which is the unweighted mean of the sphere
 		// positions.
 		Transform center = new GameObject().transform;

@@ -5,10 +5,12 @@ using UnityEngine;
 /// </summary>
 public class DownTrig : MonoBehaviour {
 	public bool down;
+	int walls;
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.tag == "Walls")
 		{
+			walls++;
 			down = true;
 		}
 	}
@@ -16,7 +18,7 @@ public class DownTrig : MonoBehaviour {
 	{
 		if(other.tag == "Walls")
 		{
-			down = false;
+			down = --walls > 0;
 		}
 	}
 }

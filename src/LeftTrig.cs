@@ -1,22 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// Tracks contact with objects tagged "Walls"; overlapping walls share one flag, so leaving any of
-/// them clears it.
+/// Tracks contact with objects tagged "Walls"; the flag holds while any of them still overlaps.
 /// </summary>
 public class LeftTrig : MonoBehaviour {
 
     public bool left;
+    int walls;
 
     void OnTriggerEnter (Collider other) {
         if (other.tag == "Walls") {
+            walls++;
             left = true;
         }
     }
 
     void OnTriggerExit (Collider other) {
         if (other.tag == "Walls") {
-            left = false;
+            left = --walls > 0;
         }
     }
 }

@@ -6,17 +6,19 @@ using UnityEngine;
 public class UpTrig : MonoBehaviour {
 
 	public bool up;
+	int walls;
 
 	void OnTriggerEnter (Collider other)
 	{
 		if (other.tag=="Walls") {
+			walls++;
 			up = true;
 		}
 	}
 	void OnTriggerExit (Collider other)
 	{
 		if (other.tag =="Walls") {
-			up = false;
+			up = --walls > 0;
 		}
 	}
 }

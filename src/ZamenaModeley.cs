@@ -26,18 +26,19 @@ public class ZamenaModeley : MonoBehaviour {
 			foreach(MeshCollider mc in starie)
 			{
 				batiaName = mc.transform.parent.gameObject.name;
+				batia = null;
 				foreach(Transform trn in allTran)
 				{
 					if(trn.gameObject.name == batiaName)
 					{
 						// If more than one transform has that name, the last one found wins; if
-						// none does, batia keeps its previous value.
+						// none does, the colliders of this name stay where they are.
 						batia = trn;
 					}
 				}
 				foreach(MeshCollider mc1 in novie)
 				{
-					if(mc1.gameObject.name == mc.gameObject.name)
+					if(mc1.gameObject.name == mc.gameObject.name && batia != null)
 					{
 						// Colliders are matched by object name alone, so duplicate names all move
 						// under the same parent.

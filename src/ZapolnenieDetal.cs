@@ -31,6 +31,7 @@ public class DelRigidPlus : MonoBehaviour {
 					DestroyImmediate(m.GetComponent<MeshCollider>());
 				}
 			}
+			del = false;
 		}
 		if(EdTag)
 		{

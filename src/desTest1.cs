@@ -18,11 +18,10 @@ public class desTest1 : MonoBehaviour {
 			foreach (Rigidbody dd in detal) {
 				Vector3 direct = dd.transform.position - centr.position;
 				float diff;
-				// This compares distances from the world origin, not from centr, so the 3 unit
-				// limit depends on where the object sits in the world.
-				diff = dd.transform.position.magnitude - centr.transform.position.magnitude;
+				diff = direct.magnitude;
 				if (diff < 3f) {
-					dd.transform.Translate (direct * Time.deltaTime);
+					// direct is a world-space direction, so it moves the part in world space.
+					dd.transform.Translate (direct * Time.deltaTime, Space.World);
 				}
 			}
 		}

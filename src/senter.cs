@@ -12,9 +12,9 @@ public class senter : MonoBehaviour {
 		{
 			SphereCollider[] scs = gameObject.GetComponentsInChildren<SphereCollider>();
 			flo = scs.Length;
+			mesto = Vector3.zero;
 			foreach(SphereCollider sc in scs)
 			{
-				// mesto is never reset, so each pass adds onto the previous result.
 				mesto = mesto + sc.transform.position;
 			}
 			mesto = mesto / flo;

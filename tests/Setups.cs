@@ -280,6 +280,7 @@ public class Setups : Game {
 		desTest1 push = With<desTest1>(pusher);
 		push.centr = pusher.transform;
 		GameObject rb = Child("rb", pusher, new Vector3(1, 0, 0));
+		rb.transform.rotation = Quaternion.Euler(0, 180, 0);
 		With<Rigidbody>(rb).isKinematic = true;
 		GameObject mover = Child("mover", root, Vector3.zero);
 		LerpTest lerp = With<LerpTest>(mover);
@@ -303,6 +304,9 @@ public class Setups : Game {
 		GameObject wall = Child("wall", root, new Vector3(0, 0, 20));
 		wall.tag = "Walls";
 		With<BoxCollider>(wall);
+		GameObject wall2 = Child("wall2", root, new Vector3(0, 0, 20.5f));
+		wall2.tag = "Walls";
+		With<BoxCollider>(wall2);
 		GameObject trig = Child("trig", root, new Vector3(0, 0, 20));
 		With<BoxCollider>(trig).isTrigger = true;
 		UpTrig up = With<UpTrig>(trig);
@@ -353,6 +357,9 @@ public class Setups : Game {
 		Assert.Same(root.transform, kom.transform.parent);
 		wall.transform.position = new Vector3(0, 50, 0);
 		Frames(2);
+		Assert.True(up.up && down.down && left.left && right.right);
+		wall2.transform.position = new Vector3(0, 60, 0);
+		Frames(2);
 		Assert.False(up.up || down.down || left.left || right.right);
 	}
 
@@ -368,8 +375,9 @@ public class Setups : Game {
 		add.clip = AudioClip.Create("c", 100, 1, 100, false);
 		ps[0].transform.localScale = Vector3.one * 3;
 		model.SetActive(true);
-		Frames(1);
+		Frames(2);
 		add.enabled = false;
+		Assert.Single(ps[0].GetComponents<SoundTest>());
 		Assert.Same(add.clip, ps[1].GetComponent<AudioSource>().clip);
 		Assert.Equal(RigidbodyInterpolation.Extrapolate, ps[0].GetComponent<Rigidbody>().interpolation);
 		Assert.Equal(CollisionDetectionMode.ContinuousDynamic, ps[1].GetComponent<Rigidbody>().collisionDetectionMode);
@@ -425,7 +433,7 @@ public class Setups : Game {
 		With<MeshRenderer>(piece);
 		mini.SetActive(true);
 		piece.SetActive(true);
-		Frames(1);
+		Frames(2);
 		one.paint = one.newGo = true;
 		Frames(1);
 		Assert.Equal("2", piece.tag);

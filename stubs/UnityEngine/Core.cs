@@ -44,6 +44,7 @@ namespace UnityEngine {
 	}
 
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum Space { World, Self }
 
 	public sealed class GameObject : Object {
 		[NonSerialized] internal List<Component> components = new List<Component>();
@@ -207,7 +208,8 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string path) { return Find(path); }
 
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
+		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+		public void Translate(Vector3 translation, Space relativeTo) { position = position + (relativeTo == Space.World ? translation : rotation * translation); }
 		public void Rotate(float xAngle, float yAngle, float zAngle) { lr = lr * Quaternion.Euler(xAngle, yAngle, zAngle); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) {
