@@ -41,8 +41,7 @@ public class BDES4BOX : MonoBehaviour {
 
 	void Update () {
 
-		// bdist is only tracked once a target was found; with no target it stays 0 and tdist stays
-		// 0, so the flight branch never runs.
+		// bdist is only tracked once a target was found; with no target shotEn stays false.
 		if (CEL != null) { bdist = Vector3.Distance (transform.position, sPos); }
 
 		if (shotEn == true) {
@@ -108,9 +107,9 @@ public class BDES4BOX : MonoBehaviour {
 
 				Trigg (gerto);
 
-			}  else {  
+			}  else if (origin != null) {  
 				 // Without this, a miss on a non-mesh collider leaves the projectile idle until
-				 // the five second timeout.
+				 // the five second timeout; with no group at all it idles all the same.
 				 shotEn = true;
 
 			}

@@ -63,10 +63,10 @@ public class BDES4EVO : MonoBehaviour {
 
 		}
 
-			else if (gertva1 != null) {
+			else if (gertva1.parent.parent.name == "19") {
 
 				// Parts whose grandparent is named "19" are handed to ListEVO.Razval instead of
-				// being freed here.
+				// being freed alone in the box branch below.
 				if(gertva1.parent.parent.name == "19")
 				{
 					if (TCamUI.ttime == TCamUI.ETime.normTime) { 
@@ -91,8 +91,8 @@ public class BDES4EVO : MonoBehaviour {
 				} else { Instantiate (BAMS, hit.point, Quaternion.LookRotation (dir)); }
 
 				gertva1.parent = null;
-				// The box branch never ran Trigg, so the part is freed alone with its own collider
-				// and body.
+				// Any other box part: the box branch never ran Trigg, so the part is freed alone
+				// with its own collider and body.
 				gertva1.gameObject.AddComponent<BoxCollider>();	
 
 				gertva1.gameObject.GetComponent<SoundTest> ().enabled = true;

@@ -47,17 +47,15 @@ public class BDesEXP : MonoBehaviour
 
 		RaycastHit hit2;
 		Transform gert;
-		if(Physics.Raycast(ray, out hit2, 100f)){
-			if (hit2.collider.transform.GetComponent<MeshCollider>()) {
-				gert = hit2.collider.transform;
-				Trigg(gert);
-			}
+		if(Physics.Raycast(ray, out hit2, 100f) && hit2.collider.transform.GetComponent<MeshCollider>()){
+			gert = hit2.collider.transform;
+			Trigg(gert);
 		}
-		else
+		else if(origin != null)
 		{
 
-			// Runs when the second cast hits nothing, and then hit still holds the point from the
-			// first cast.
+			// Runs when the second cast finds no mesh piece behind the first group (it hits nothing
+			// or a plain collider); hit still holds the point from the first cast.
 			Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
 			Destrak();
 			// The bullet itself turns dynamic and is pushed back along -dir, opposite to its
@@ -79,10 +77,9 @@ public class BDesEXP : MonoBehaviour
 
 		// A third cast; a mesh hit here means three groups were marked, so origin, origin1 and
 		// origin2 are all used.
-		if(Physics.Raycast(ray, out hit2, 100f)){
-			if (hit2.collider.transform.GetComponent<MeshCollider>()) {
-				gert = hit2.collider.transform;
-				Trigg(gert);
+		if(Physics.Raycast(ray, out hit2, 100f) && hit2.collider.transform.GetComponent<MeshCollider>()){
+			gert = hit2.collider.transform;
+			Trigg(gert);
 
 			Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
 			Destrak();
@@ -116,7 +113,7 @@ public class BDesEXP : MonoBehaviour
 			
 			Destroy(origin.gameObject);
 			Destroy(origin1.gameObject);
-			Destroy(origin2.gameObject);}
+			Destroy(origin2.gameObject);
 		}
 		else if(origin1 != null)
 		{

@@ -63,10 +63,16 @@ public class BDesEXP3 : MonoBehaviour
 		
 		RaycastHit hit2;
 		Transform gert;
-		if(Physics.Raycast(ray, out hit2, 200f)){
-			if (hit2.collider.transform.GetComponent<MeshCollider>()) {
+		// Once two groups are marked, the third cast below flies and breaks, so this one stays out.
+		if(origin1 == null){
+			if (Physics.Raycast(ray, out hit2, 200f) && hit2.collider.transform.GetComponent<MeshCollider>()) {
 				gert = hit2.collider.transform;
 				Trigg(gert);
+			}
+			else if(origin == null)
+			{
+				// Nothing breakable lies on the line, so the bullet has nothing to do.
+				Destroy(gameObject);
 			}
 			else if(bdist < tdist)
 			{
@@ -91,94 +97,96 @@ public class BDesEXP3 : MonoBehaviour
 				}
 
 				Destroy(origin.gameObject);
-				// The delay lets the impact effect and debris start before the bullet is removed.
+				// The delay lets the impact effect and debris start before the bullet is removed;
+				// the bullet stops its casts at once.
 				Destroy(gameObject, 1f);
+				enabled = false;
 			}
 		}
 
 		// A mesh hit here means a further group was marked this frame.
-		if(Physics.Raycast(ray, out hit2, 200f)){
-			if (hit2.collider.transform.GetComponent<MeshCollider>()) {
-				Transform gert1 = hit2.collider.transform;
-				Trigg(gert1);
-				
-				if(bdist < tdist)
-				{
-					transform.Translate(Vector3.forward * Time.deltaTime * 200);
-					Debug.Log(bdist);
-				}
-				else{
-					Debug.Log("else");
-					Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
-					Destroy(gertva1.gameObject);
-					Destrak();
-					if(origin.transform.parent.gameObject.layer == 8)
-					{
-						CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
-					}
-					else
-					{
-						CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
-					}
-					if(origin1.transform.parent.gameObject.layer == 8)
-					{
-						CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
-					}
-					else
-					{
-						CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
-					}
-					
-					if(origin2.transform.parent.gameObject.layer == 8)
-					{
-						CEL.GetComponent<ListTest>().detals.Add(origin2.transform.parent.gameObject);
-					}
-					else
-					{
-						CEL.GetComponent<ListTest>().kons.Add(origin2.transform.parent.gameObject);
-					}
-					
-					Destroy(origin.gameObject);
-					Destroy(origin1.gameObject);
-					Destroy(origin2.gameObject);
-					Destroy(gameObject, 1f);
-				}
-			}
-			else if(origin1 != null)
+		if(Physics.Raycast(ray, out hit2, 200f) && hit2.collider.transform.GetComponent<MeshCollider>()){
+			Transform gert1 = hit2.collider.transform;
+			Trigg(gert1);
+			
+			if(bdist < tdist)
 			{
-				// Two groups were found and the cast then reached a non mesh collider.
-				if(bdist < tdist)
+				transform.Translate(Vector3.forward * Time.deltaTime * 200);
+				Debug.Log(bdist);
+			}
+			else{
+				Debug.Log("else");
+				Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
+				Destroy(gertva1.gameObject);
+				Destrak();
+				if(origin.transform.parent.gameObject.layer == 8)
 				{
-					transform.Translate(Vector3.forward * Time.deltaTime * 200);
-					Debug.Log(bdist);
+					CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
 				}
-				else {
-					Debug.Log("else");
-					Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
-					Destroy(gertva1.gameObject);
-					Destrak();
-					
-					if(origin.transform.parent.gameObject.layer == 8)
-					{
-						CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
-					}
-					else
-					{
-						CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
-					}
-					if(origin1.transform.parent.gameObject.layer == 8)
-					{
-						CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
-					}
-					else
-					{
-						CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
-					}
-					
-					Destroy(origin.gameObject);
-					Destroy(origin1.gameObject);
-					Destroy(gameObject, 1f);
+				else
+				{
+					CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
 				}
+				if(origin1.transform.parent.gameObject.layer == 8)
+				{
+					CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
+				}
+				else
+				{
+					CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
+				}
+				
+				if(origin2.transform.parent.gameObject.layer == 8)
+				{
+					CEL.GetComponent<ListTest>().detals.Add(origin2.transform.parent.gameObject);
+				}
+				else
+				{
+					CEL.GetComponent<ListTest>().kons.Add(origin2.transform.parent.gameObject);
+				}
+				
+				Destroy(origin.gameObject);
+				Destroy(origin1.gameObject);
+				Destroy(origin2.gameObject);
+				Destroy(gameObject, 1f);
+				enabled = false;
+			}
+		}
+		else if(origin1 != null)
+		{
+			// Two groups were found and the cast then reached no further mesh piece.
+			if(bdist < tdist)
+			{
+				transform.Translate(Vector3.forward * Time.deltaTime * 200);
+				Debug.Log(bdist);
+			}
+			else {
+				Debug.Log("else");
+				Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
+				Destroy(gertva1.gameObject);
+				Destrak();
+				
+				if(origin.transform.parent.gameObject.layer == 8)
+				{
+					CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
+				}
+				else
+				{
+					CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
+				}
+				if(origin1.transform.parent.gameObject.layer == 8)
+				{
+					CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
+				}
+				else
+				{
+					CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
+				}
+				
+				Destroy(origin.gameObject);
+				Destroy(origin1.gameObject);
+				Destroy(gameObject, 1f);
+				enabled = false;
 			}
 		}
 

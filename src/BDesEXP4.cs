@@ -83,32 +83,33 @@ public class BDesEXP4 : MonoBehaviour
 
 		RaycastHit hit2;
 		Transform gert;
-		if(Physics.Raycast(ray, out hit2, 300f)){
-			if (hit2.collider.transform.GetComponent<MeshCollider>()) {
-				gert = hit2.collider.transform;
-				Trigg(gert);
-			}
-			else
-			{
-				// Travel starts when the second cast reaches a collider without a MeshCollider.
-				shotEn = true;
-			}
+		if(Physics.Raycast(ray, out hit2, 300f) && hit2.collider.transform.GetComponent<MeshCollider>()){
+			gert = hit2.collider.transform;
+			Trigg(gert);
+		}
+		else if(origin != null)
+		{
+			// Travel starts when the second cast finds no mesh piece behind the first group.
+			shotEn = true;
+		}
+		else
+		{
+			// Nothing breakable lies on the line, so the bullet has nothing to do.
+			Destroy(gameObject);
 		}
 		RaycastHit hit3;
 		// The cast hits each marked piece in turn because the marked pieces were moved to the
 		// Ignore Raycast layer.
-		if(Physics.Raycast(ray, out hit3, 300f)){
+		if(Physics.Raycast(ray, out hit3, 300f) && hit3.collider.transform.GetComponent<MeshCollider>()){
 
-			if (hit3.collider.transform.GetComponent<MeshCollider>()) {
-				Transform gert1 = hit3.collider.transform;
-				Trigg(gert1);
-				
-				shotEn = true;
-			}
+			Transform gert1 = hit3.collider.transform;
+			Trigg(gert1);
+			
+			shotEn = true;
+		}
 		else if(origin1 != null)
 		{
 				shotEn = true;
-		}
 		}
 	}
 

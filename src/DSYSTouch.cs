@@ -49,12 +49,13 @@ public class DSYSTouch : MonoBehaviour {
 					}
 					
 					RaycastHit hit2;
-					// The second cast only runs after some group has been hit, because it relies
-					// on origin and band being set.
-					if (origin != null && Physics.Raycast (ray, out hit2, 100))
+					// The second cast looks behind the tapped group; it relies on origin and band
+					// being set, and with nothing behind the tapped group breaks alone.
+					bool behind = Physics.Raycast (ray, out hit2, 100);
+					if (origin != null && hit.collider != null)
 					{
 						Debug.DrawLine (ray.origin, hit2.point);
-						if(hit2.collider.transform.GetComponent<MeshCollider>())
+						if(behind && hit2.collider.transform.GetComponent<MeshCollider>())
 						{
 							gertva1 = hit2.collider.transform;
 							origin1 = gertva1.parent.gameObject;

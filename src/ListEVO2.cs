@@ -32,8 +32,8 @@ public class ListEVO2 : MonoBehaviour {
             }
             Destroy(floor);
             if (des.transform.childCount > 0) {
-                // The new body gets a ListEVO, whose OnEnable collects GFL children, not FloorM.
-                des.AddComponent<ListEVO>();
+                // The new body gets its own ListEVO2, which collects the FloorM floors it now holds.
+                des.AddComponent<ListEVO2>();
                 des.AddComponent<Rigidbody>();
                 des.GetComponent<Rigidbody>().mass = des.transform.childCount * 20;   
                 CenterofMass(gameObject);

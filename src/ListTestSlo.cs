@@ -124,8 +124,9 @@ public class ListTestSlo : MonoBehaviour
                 }
             }
             // Only one stored item is removed each frame, because a foreach cannot change its own
-            // list.
+            // list; segments broken and destroyed on an earlier frame are dropped too.
             detals.Remove(trash);
+            detals.RemoveAll(item => item == null);
         }
 
         if (transform.root.gameObject == RHRoot.root)

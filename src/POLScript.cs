@@ -26,11 +26,10 @@ public class POLScript : MonoBehaviour {
         Collider[] touch = Physics.OverlapSphere(pos, 0.05f);
         foreach (Collider i in touch)
         {
-            if (i.transform.parent)
+            // Only pieces with a grandparent can belong to a floor or a body part.
+            if (i.transform.parent && i.transform.parent.parent)
             {
                 GameObject obk = null;
-                // Expects a grandparent; a collider parented directly under a scene root throws
-                // here.
                 if (i.gameObject.transform.parent.parent.gameObject.GetComponent<FloorM>())
                 {
                     var kus = i.gameObject.transform.parent.GetComponentsInChildren<MeshCollider>();

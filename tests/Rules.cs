@@ -100,6 +100,38 @@ public class Rules : Game {
 		Assert.True(box.shotEn);
 		Assert.All(part.GetComponentsInChildren<MeshCollider>(), m => Assert.Equal(2, m.gameObject.layer));
 		Assert.Equal(0, fig.transform.Find("4/g0/p").gameObject.layer);
+		// Aimed at a plain wall, with no group to break, it is not armed.
+		GameObject wall = Root("Wall", new Vector3(0, 5, 0));
+		With<BoxCollider>(wall);
+		wall.SetActive(true);
+		GameObject w = Root("Bullet", new Vector3(2, 5, 0));
+		w.transform.rotation = Quaternion.Euler(0, 270, 0);
+		BDES4BOX idle = With<BDES4BOX>(w);
+		w.SetActive(true);
+		Assert.False(idle.shotEn);
+	}
+
+	[Fact]
+	public void BDES4EVOFreesAStruckBoxPartAlone() {
+		Viewer();
+		GameObject b = Root("Building", Vector3.zero);
+		With<ListEVO>(b);
+		GameObject part = Child("p", Child("Nesu", Child("1", b, Vector3.zero), Vector3.zero), new Vector3(0, 1, 0));
+		With<BoxCollider>(part).size = Vector3.one * 0.5f;
+		With<AudioSource>(part);
+		With<SoundTest>(part).enabled = false;
+		b.SetActive(true);
+		GameObject bullet = Root("Bullet", new Vector3(2, 1, 0));
+		bullet.transform.rotation = Quaternion.Euler(0, 270, 0);
+		BDES4EVO evo = With<BDES4EVO>(bullet);
+		evo.BAM = evo.BAMS = Root("BAM", Vector3.zero);
+		evo.trail1 = Child("trail1", bullet, Vector3.zero);
+		evo.trail2 = Child("trail2", bullet, Vector3.zero);
+		bullet.SetActive(true);
+		Frames(30);
+		Assert.Empty(Engine.errors);
+		Assert.Null(part.transform.parent);
+		Assert.Equal(9, part.GetComponent<Rigidbody>().mass);
 	}
 
 	[Fact]

@@ -51,6 +51,38 @@ public class Setups : Game {
 		Assert.All(Engine.objects.Where(o => o.name == "p" && o.transform.parent == null), p => Assert.Equal(5, p.GetComponent<Rigidbody>().mass));
 	}
 
+	[Theory]
+	[InlineData(typeof(BDesEXP))]
+	[InlineData(typeof(BDesEXP3))]
+	[InlineData(typeof(BDesEXP4))]
+	public void J17_EarlierBulletsBreakALoneGroupWithOrWithoutAWallBehindAndLeaveWhenNothingBreakableIsOnTheLine(Type bullet) {
+		foreach (bool group in new[] { true, false }) {
+			foreach (bool wall in new[] { true, false }) {
+				Engine.Clear();
+				Engine.errors.Clear();
+				Viewer();
+				GameObject fig = Body<ListTest>();
+				Transform part = fig.transform.Find("5");
+				UnityEngine.Object.DestroyImmediate(part.GetChild(2).gameObject);
+				UnityEngine.Object.DestroyImmediate(part.GetChild(1).gameObject);
+				fig.SetActive(group);
+				if (wall) Child("wall", Root("Wall", new Vector3(-2, 1, 0)), Vector3.zero).AddComponent<BoxCollider>().size = new Vector3(0.2f, 4, 4);
+				if (wall) Find("Wall").SetActive(true);
+				GameObject b = Bullet(new Vector3(2, 1, 0));
+				bullet.GetField("BAM").SetValue(b.AddComponent(bullet), Root("BAM", Vector3.zero));
+				b.SetActive(true);
+				Frames(90);
+				Assert.Empty(Engine.errors);
+				if (group) {
+					Assert.Null(fig.transform.Find("5"));
+					Assert.Single(Engine.objects, o => o.name == "BAM(Clone)");
+				} else if (bullet != typeof(BDesEXP)) {
+					Assert.True(b == null);
+				}
+			}
+		}
+	}
+
 	static GameObject Building(float koms, int layer) {
 		GameObject b = Root("Building", Vector3.zero);
 		ListEVO list = With<ListEVO>(b);
@@ -118,6 +150,13 @@ public class Setups : Game {
 		Assert.Null(back.transform.parent);
 		Assert.NotNull(third.transform.parent);
 		Assert.False(Find("Bullet(Clone)").GetComponent<Rigidbody>().isKinematic);
+		// A group with nothing behind it breaks alone.
+		GameObject lone = Child("lone", Root("Lone", new Vector3(0, 3, 0)), Vector3.zero);
+		Piece(lone, Vector3.zero, 0.4f);
+		Find("Lone").SetActive(true);
+		TapAt(lone.transform.position);
+		Assert.Null(lone.transform.parent);
+		Assert.Equal(2, Engine.objects.Count(o => o.name == "Bullet(Clone)"));
 	}
 
 	/// <summary>Yes and No with their shown and hidden places, under a button that opens them.</summary>
@@ -216,6 +255,7 @@ public class Setups : Game {
 	public void J21_ListTestSloBreaksOnlyInSlowMotionAndListEVO2DropsTheFloorsAbove() {
 		Viewer();
 		GameObject fig = Body<ListTestSlo>();
+		Piece(Child("g", Child("6", fig, new Vector3(0, 0.6f, 0)), Vector3.zero), Vector3.zero);
 		foreach (MeshCollider mc in fig.GetComponentsInChildren<MeshCollider>(true)) mc.enabled = false;
 		fig.SetActive(true);
 		ListTestSlo slo = fig.GetComponent<ListTestSlo>();
@@ -229,6 +269,9 @@ public class Setups : Game {
 		Assert.Null(fig.transform.Find("4"));
 		Assert.NotNull(Engine.objects.Single(o => o.activeInHierarchy && o.transform.Find("4") != null).GetComponent<ListTest>());
 		Assert.True(Engine.objects.Where(o => o.name == "p" && o.transform.parent == null).All(p => p.GetComponent<MeshCollider>().enabled && !p.GetComponent<SphereCollider>().enabled));
+		// The broken part leaves detals, so slow motion ends.
+		Frames(2);
+		Assert.False(ListTestSlo.SloMo);
 
 		GameObject b = Root("Floors", Vector3.zero);
 		With<Rigidbody>(b).isKinematic = true;
@@ -245,8 +288,9 @@ public class Setups : Game {
 		Frames(1);
 		Assert.Null(b.transform.Find("2"));
 		Assert.Null(b.transform.Find("3"));
-		GameObject upper = Engine.objects.Single(o => o.GetComponent<ListEVO>() != null);
+		GameObject upper = Engine.objects.Single(o => o != b && o.GetComponent<ListEVO2>() != null);
 		Assert.Equal(20, upper.GetComponent<Rigidbody>().mass);
+		Assert.Equal("3", upper.GetComponent<ListEVO2>().gmo.Single().name);
 		Assert.Equal(3, Engine.objects.Count(o => o.name == "q" && o.transform.parent == null && o.GetComponent<Rigidbody>().mass == 5));
 	}
 
@@ -266,9 +310,12 @@ public class Setups : Game {
 		b.SetActive(true);
 		Transform g0 = b.transform.Find("2/Nesu/g0"), g3 = b.transform.Find("2/Nesu/g3");
 		GameObject[] hit = { g0.GetChild(0).gameObject, g3.GetChild(0).gameObject };
-		Ball<POLScript>(g0.position + new Vector3(0, 3, 0));
+		// The ball's own part sits under a scene root and is caught at the contact too.
+		GameObject ball = Ball<POLScript>(g0.position + new Vector3(0, 3, 0));
+		With<SphereCollider>(Child("shell", ball, Vector3.zero)).radius = 0.1f;
 		Ball<POLScript2>(g3.position + new Vector3(0, 1, 0));
 		Frames(60);
+		Assert.Empty(Engine.errors);
 		Assert.All(hit, p => Assert.True(p && p.transform.parent == null && p.layer == 2 && p.GetComponent<Rigidbody>().mass == 5));
 	}
 
