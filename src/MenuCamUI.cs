@@ -223,10 +223,8 @@ public class MenuCamUI:MonoBehaviour{
 							BullTrigg.shottt = true;
 							GetComponent<TCamUI> ().ListofDes.Clear ();
 							value = Menu.restart;
-							// transform.rotation.x and .z are quaternion components, not Euler
-							// angles. Here they are passed into Euler as degrees, so the result is
-							// close to a pure 270 yaw.
-							CAM.transform.rotation = Quaternion.Euler (transform.rotation.x, 270, transform.rotation.z);
+							// CAM goes back to the round's starting view, level at yaw 270.
+							CAM.transform.rotation = Quaternion.Euler (0, 270, 0);
 						} else {
 							GetComponent<Beda> ().AdRed ();
 						}
@@ -239,7 +237,7 @@ public class MenuCamUI:MonoBehaviour{
 							BullTrigg.shottt = true;
 							GetComponent<TCamUI> ().ListofDes.Clear ();
 							value = Menu.restart;
-							CAM.transform.rotation = Quaternion.Euler (transform.rotation.x, 270, transform.rotation.z);
+							CAM.transform.rotation = Quaternion.Euler (0, 270, 0);
 						}
 					}
 					if (Mhit.transform.gameObject.name == "NoR") {
@@ -452,7 +450,7 @@ public class MenuCamUI:MonoBehaviour{
 						BullTrigg.shottt = true;
 						GetComponent<TCamUI> ().ListofDes.Clear ();
 						value = Menu.restart;
-						CAM.transform.rotation = Quaternion.Euler (transform.rotation.x, 270, transform.rotation.z);
+						CAM.transform.rotation = Quaternion.Euler (0, 270, 0);
 					} else {
 						GetComponent<Beda> ().AdRed ();
 					}
@@ -465,7 +463,7 @@ public class MenuCamUI:MonoBehaviour{
 						BullTrigg.shottt = true;
 						GetComponent<TCamUI> ().ListofDes.Clear ();
 						value = Menu.restart;
-						CAM.transform.rotation = Quaternion.Euler (transform.rotation.x, 270, transform.rotation.z);
+						CAM.transform.rotation = Quaternion.Euler (0, 270, 0);
 					}
 				}
 				if (Mhit.transform.gameObject.name == "NoR") {
@@ -528,7 +526,7 @@ public class MenuCamUI:MonoBehaviour{
 			BullTrigg.shottt = true;
 			GetComponent<TCamUI> ().ListofDes.Clear ();
 			value = Menu.restart;
-			CAM.transform.rotation = Quaternion.Euler (transform.rotation.x, 270, transform.rotation.z);
+			CAM.transform.rotation = Quaternion.Euler (0, 270, 0);
 			backcall = Adret.neutral;
 			break;
 		case Adret.mainAd:

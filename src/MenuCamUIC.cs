@@ -140,7 +140,7 @@ public class MenuCamUIC : MonoBehaviour
                         noPos = hit.transform.FindChild("NoPos").position;
                         yesHidPos = hit.transform.FindChild("YesHidPos").position;
                         noHidPos = hit.transform.FindChild("NoHidPos").position;
-                        // Yes/No flip 180 degrees on open, and -180 on close below.
+                        // Yes/No flip 180 degrees on open, and back on close below.
                         butRot = Quaternion.Euler(180, 0, 0);
                         value = Menu.exit;
                     }
@@ -197,7 +197,7 @@ public class MenuCamUIC : MonoBehaviour
                             gameObject.GetComponent<TCamUI>().ListofDes.Clear();
                             value = Menu.toMainm;
                             Destroy(PMenu);
-                            CAM.transform.rotation = Quaternion.Euler(transform.rotation.x, 270, transform.rotation.z);
+                            CAM.transform.rotation = Quaternion.Euler(0, 270, 0);
                         }
                     }
                     else if (hit.transform.gameObject.name == "No")
@@ -211,7 +211,7 @@ public class MenuCamUIC : MonoBehaviour
                         // hidden positions, so the same case animates them away.
                         yesPos = hit.transform.parent.FindChild("YesHidPos").position;
                         noPos = hit.transform.parent.FindChild("NoHidPos").position;
-                        butRot = Quaternion.Euler(-180, 0, 0);
+                        butRot = Quaternion.identity;
                         value = Menu.exit;
                     }
 
@@ -229,7 +229,7 @@ public class MenuCamUIC : MonoBehaviour
                         BullTrigg.shottt = true;
                         gameObject.GetComponent<TCamUI>().ListofDes.Clear();
                         value = Menu.restart;
-                        CAM.transform.rotation = Quaternion.Euler(transform.rotation.x, 270, transform.rotation.z);
+                        CAM.transform.rotation = Quaternion.Euler(0, 270, 0);
                     }
                 }
             }
@@ -525,7 +525,7 @@ public class MenuCamUIC : MonoBehaviour
                 }
 
             }
-            if (enable == false)
+            if (Input.touchCount > 0 && enable == false)
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {

@@ -14,13 +14,16 @@ public class ModelSpawnTrigg : MonoBehaviour {
 
 	/// <summary>
 	/// Runs every physics step while something stays in the trigger; only a "Target" tag marks the
-	/// spawn point as occupied.
+	/// spawn point as occupied, and it is free again once that Target leaves.
 	/// </summary>
 	void OnTriggerStay(Collider model)
 	{
 		if(model.gameObject.tag == "Target")
 			MenuCamUI.spawnEmpty = false;
-		else
+	}
+	void OnTriggerExit(Collider model)
+	{
+		if(model.gameObject.tag == "Target")
 			MenuCamUI.spawnEmpty = true;
 	}
 }

@@ -35,8 +35,9 @@ public class RasstrelTouch : MonoBehaviour {
 						if(hitInfo.transform.GetComponent<Rigidbody>())
 						{
 							// A character still animated is killed and time slowed to 0.2; its
-							// ShutDown goes limp on the next physics step.
-							if(hitInfo.transform.GetComponentInParent<Animator>().enabled)
+							// ShutDown goes limp on the next physics step. A body with no Animator
+							// above it is loose and only pushed.
+							if(hitInfo.transform.GetComponentInParent<Animator>() && hitInfo.transform.GetComponentInParent<Animator>().enabled)
 							{
 								hitInfo.transform.GetComponentInParent<ShutDown>().alive = false;
 								Time.timeScale = 0.2f;

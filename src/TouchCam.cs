@@ -54,7 +54,7 @@ public class TouchCam : MonoBehaviour {
 	}	
 
 	void Start () {
-		transform.rotation = Quaternion.Euler(transform.rotation.x,270f,transform.rotation.z);
+		transform.rotation = Quaternion.Euler(0,270f,0);
 		t = 1f;
 	}
 	
@@ -82,9 +82,9 @@ public class TouchCam : MonoBehaviour {
 			rotationY = maximumY;
 		}
 
-		if (Time.timeScale != 1f) {
+		if (Time.timeScale != 1f && Time.timeScale > 0f) {
 			// Multiplying by the inverse time scale keeps orbit and zoom speed the same in real
-			// time during slow motion. Example: scale 0.05 gives t = 20.
+			// time during slow motion. Example: scale 0.05 gives t = 20. At scale 0 nothing moves.
 			t = 1 / Time.timeScale;
 		} else {
 			t = 1f;
@@ -217,7 +217,7 @@ public class TouchCam : MonoBehaviour {
 	/// </summary>
 	public void Ready()
 	{
-		transform.rotation = Quaternion.Euler(transform.rotation.x,270f,transform.rotation.z);
+		transform.rotation = Quaternion.Euler(0,270f,0);
 		rotationX = 270f;
 		rotationY = 0f;
 		xt = 0f;

@@ -99,6 +99,13 @@ public class OtherScenes : Game {
 		Vector3 head = Find("Character1/head").transform.position;
 		Do("tap Character1/head");
 		Assert.True((Find("Character1/head").transform.position - head).magnitude > 1);
+		// A loose body with no character above it is pushed too.
+		GameObject crate = new GameObject("Crate");
+		crate.transform.position = new Vector3(3, 0.3f, 0);
+		crate.AddComponent<BoxCollider>().size = Vector3.one * 0.5f;
+		crate.AddComponent<Rigidbody>();
+		Do("wait 5", "tap Crate");
+		Assert.True(crate.GetComponent<Rigidbody>().velocity.magnitude > 10);
 		Do("key Escape");
 		Assert.Equal("stig", host.scene);
 		Assert.NotNull(Find("MainM"));

@@ -112,6 +112,24 @@ public class Rules : Game {
 	}
 
 	[Fact]
+	public void TheSpawnPointIsHeldWhileATargetStaysAndFreedOnceItLeaves() {
+		GameObject spawn = Root("Spawn", Vector3.zero);
+		With<BoxCollider>(spawn).isTrigger = true;
+		With<ModelSpawnTrigg>(spawn);
+		GameObject target = Root("Target", Vector3.zero);
+		target.tag = "Target";
+		With<BoxCollider>(target);
+		With<Rigidbody>(target).isKinematic = true;
+		spawn.SetActive(true);
+		target.SetActive(true);
+		Frames(5);
+		Assert.False(MenuCamUI.spawnEmpty);
+		target.transform.position = new Vector3(0, 20, 0);
+		Frames(5);
+		Assert.True(MenuCamUI.spawnEmpty);
+	}
+
+	[Fact]
 	public void BDES4EVOFreesAStruckBoxPartAlone() {
 		Viewer();
 		GameObject b = Root("Building", Vector3.zero);
