@@ -106,89 +106,89 @@ public class BDesEXP3 : MonoBehaviour
 
 		// A mesh hit here means a further group was marked this frame.
 		if(Physics.Raycast(ray, out hit2, 200f) && hit2.collider.transform.GetComponent<MeshCollider>()){
-			Transform gert1 = hit2.collider.transform;
-			Trigg(gert1);
-			
-			if(bdist < tdist)
+				Transform gert1 = hit2.collider.transform;
+				Trigg(gert1);
+				
+				if(bdist < tdist)
+				{
+					transform.Translate(Vector3.forward * Time.deltaTime * 200);
+					Debug.Log(bdist);
+				}
+				else{
+					Debug.Log("else");
+					Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
+					Destroy(gertva1.gameObject);
+					Destrak();
+					if(origin.transform.parent.gameObject.layer == 8)
+					{
+						CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
+					}
+					else
+					{
+						CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
+					}
+					if(origin1.transform.parent.gameObject.layer == 8)
+					{
+						CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
+					}
+					else
+					{
+						CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
+					}
+					
+					if(origin2.transform.parent.gameObject.layer == 8)
+					{
+						CEL.GetComponent<ListTest>().detals.Add(origin2.transform.parent.gameObject);
+					}
+					else
+					{
+						CEL.GetComponent<ListTest>().kons.Add(origin2.transform.parent.gameObject);
+					}
+					
+					Destroy(origin.gameObject);
+					Destroy(origin1.gameObject);
+					Destroy(origin2.gameObject);
+					Destroy(gameObject, 1f);
+					enabled = false;
+				}
+			}
+			else if(origin1 != null)
 			{
-				transform.Translate(Vector3.forward * Time.deltaTime * 200);
-				Debug.Log(bdist);
+				// Two groups were found and the cast then reached no further mesh piece.
+				if(bdist < tdist)
+				{
+					transform.Translate(Vector3.forward * Time.deltaTime * 200);
+					Debug.Log(bdist);
+				}
+				else {
+					Debug.Log("else");
+					Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
+					Destroy(gertva1.gameObject);
+					Destrak();
+					
+					if(origin.transform.parent.gameObject.layer == 8)
+					{
+						CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
+					}
+					else
+					{
+						CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
+					}
+					if(origin1.transform.parent.gameObject.layer == 8)
+					{
+						CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
+					}
+					else
+					{
+						CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
+					}
+					
+					Destroy(origin.gameObject);
+					Destroy(origin1.gameObject);
+					Destroy(gameObject, 1f);
+					enabled = false;
+				}
 			}
-			else{
-				Debug.Log("else");
-				Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
-				Destroy(gertva1.gameObject);
-				Destrak();
-				if(origin.transform.parent.gameObject.layer == 8)
-				{
-					CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
-				}
-				else
-				{
-					CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
-				}
-				if(origin1.transform.parent.gameObject.layer == 8)
-				{
-					CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
-				}
-				else
-				{
-					CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
-				}
-				
-				if(origin2.transform.parent.gameObject.layer == 8)
-				{
-					CEL.GetComponent<ListTest>().detals.Add(origin2.transform.parent.gameObject);
-				}
-				else
-				{
-					CEL.GetComponent<ListTest>().kons.Add(origin2.transform.parent.gameObject);
-				}
-				
-				Destroy(origin.gameObject);
-				Destroy(origin1.gameObject);
-				Destroy(origin2.gameObject);
-				Destroy(gameObject, 1f);
-				enabled = false;
-			}
-		}
-		else if(origin1 != null)
-		{
-			// Two groups were found and the cast then reached no further mesh piece.
-			if(bdist < tdist)
-			{
-				transform.Translate(Vector3.forward * Time.deltaTime * 200);
-				Debug.Log(bdist);
-			}
-			else {
-				Debug.Log("else");
-				Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
-				Destroy(gertva1.gameObject);
-				Destrak();
-				
-				if(origin.transform.parent.gameObject.layer == 8)
-				{
-					CEL.GetComponent<ListTest>().detals.Add(origin.transform.parent.gameObject);
-				}
-				else
-				{
-					CEL.GetComponent<ListTest>().kons.Add(origin.transform.parent.gameObject);
-				}
-				if(origin1.transform.parent.gameObject.layer == 8)
-				{
-					CEL.GetComponent<ListTest>().detals.Add(origin1.transform.parent.gameObject);
-				}
-				else
-				{
-					CEL.GetComponent<ListTest>().kons.Add(origin1.transform.parent.gameObject);
-				}
-				
-				Destroy(origin.gameObject);
-				Destroy(origin1.gameObject);
-				Destroy(gameObject, 1f);
-				enabled = false;
-			}
-		}
 
 	}
 
