@@ -65,7 +65,7 @@ public class DSYSTouch : MonoBehaviour {
 								trn.gameObject.layer = 2;
 							}
 							Vector3 cpos = Camera.main.gameObject.transform.position;
-							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr)) as GameObject;
+							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr));
 							// The force points from the camera towards the hit point, scaled by
 							// 100.
 							Vector3 mZ = clone.transform.position - hit.point;
@@ -93,7 +93,7 @@ public class DSYSTouch : MonoBehaviour {
 						else if(hit.collider.transform.GetComponent<MeshCollider>())
 						{
 							Vector3 cpos = Camera.main.gameObject.transform.position;
-							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr)) as GameObject;
+							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr));
 							Vector3 mZ = clone.transform.position - hit.point;
 							clone.GetComponent<Rigidbody>().isKinematic = false;
 							clone.GetComponent<Rigidbody>().AddForceAtPosition(-mZ * 100, hit.point, ForceMode.Impulse);

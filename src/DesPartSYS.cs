@@ -21,7 +21,7 @@ public class DesPartSYS : MonoBehaviour {
 			{
 				// Destroy is called again every frame until the root goes, with a further delay of
 				// one full duration.
-				Destroy(BAM.gameObject, (float)ps.duration);
+				Destroy(BAM.gameObject, ps.duration);
 			}
 		}
 	}

@@ -601,7 +601,7 @@ public class MenuCamUI:MonoBehaviour{
 			// the model. SelObj must be set before this state is reached.
 			if (spawnEmpty) {
 				if (SelObj.gameObject != null) {
-					targ = Instantiate (SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation) as GameObject;
+					targ = Instantiate (SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation);
 					CenterofRost (targ);
 					GetComponent<TCamUI> ().ListofDes.Add (targ);
 					targetcols = targ.GetComponentsInChildren<Collider> ();
@@ -726,7 +726,7 @@ public class MenuCamUI:MonoBehaviour{
 		case Menu.restart:
 			EraseTarget ();
 			Destroy (PMenu);
-			targ = Instantiate (SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation) as GameObject;
+			targ = Instantiate (SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation);
 			GetComponent<TCamUI> ().ListofDes.Add (targ);
 			targetcols = targ.GetComponentsInChildren<Collider> ();
 			value = Menu.ingame;

@@ -278,7 +278,7 @@ public class MenuCamUIC : MonoBehaviour
                
                 // Spawns once, because value switches to ingame in the same frame.
                 if (spawnEmpty) {if (SelObj.gameObject != null) {
-                       targ = Instantiate(SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation) as GameObject;
+                       targ = Instantiate(SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation);
                        gameObject.GetComponent<TCamUI>().ListofDes.Add(targ);
                         targetcols = targ.GetComponentsInChildren<MeshCollider>();
                         value = Menu.ingame;
@@ -396,7 +396,7 @@ public class MenuCamUIC : MonoBehaviour
                 Destroy(PMenu);
                 // Restart spawns a fresh copy of the selected model and re-enters ingame, as
                 // selectStart does.
-                targ = Instantiate(SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation) as GameObject;
+                targ = Instantiate(SelObj, DesModelSpawPos.position, DesModelSpawPos.rotation);
                 gameObject.GetComponent<TCamUI>().ListofDes.Add(targ);
                 targetcols = targ.GetComponentsInChildren<MeshCollider>();
                 value = Menu.ingame;

@@ -65,7 +65,7 @@ public class TCamForDes : MonoBehaviour
 									
 									napr = Spos.transform.position - hit.point;
 									
-									Des = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+									Des = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 									Des.GetComponent<BDES4BOX> ().enabled = true;
 							} else if (hit.collider.gameObject.name == "Esc" || hit.collider.gameObject.name == "Slomo" || hit.collider.gameObject.name == "Fire") {
 										if (hit.collider.gameObject.name == "Esc") {
@@ -79,7 +79,7 @@ public class TCamForDes : MonoBehaviour
 												gameObject.transform.SetParent (null);
 												// The menu is placed at a height of 15 over posCam,
 												// turned 90 degrees from the parent's yaw.
-												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
+												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0));
 												MenuCamUI.value = MenuCamUI.Menu.gamePause;
 												gameObject.GetComponent<MenuCamUI> ().enabled = true;
 												gameObject.GetComponent<TCamForDes> ().enabled = false;
@@ -99,7 +99,7 @@ public class TCamForDes : MonoBehaviour
 									
 									napr = Spos.transform.position - hit.point;
 									
-									Des = Instantiate (bulletGround, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+									Des = Instantiate (bulletGround, Spos.transform.position, Quaternion.LookRotation (-napr));
 									Des.GetComponent<BDesGround> ().enabled = true;
 							}
 					}
@@ -116,7 +116,7 @@ public class TCamForDes : MonoBehaviour
 									
 									napr = Spos.transform.position - hit.point;
 									
-									Des = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+									Des = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 									burst.Add (Des);
 							} else if (hit.collider.gameObject.name == "Esc" || hit.collider.gameObject.name == "Slomo" || hit.collider.gameObject.name == "Fire") {
 										if (hit.collider.gameObject.name == "Esc") {
@@ -125,7 +125,7 @@ public class TCamForDes : MonoBehaviour
 												gameObject.GetComponent<MenuCamUI> ().startPosA = transform.position;
 												gameObject.GetComponent<MenuCamUI> ().returnCapPos = transform.localPosition;
 												gameObject.transform.SetParent (null);
-												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
+												Camera.main.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15f, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0));
 												MenuCamUI.value = MenuCamUI.Menu.gamePause;
 												gameObject.GetComponent<MenuCamUI> ().enabled = true;
 												gameObject.GetComponent<TCamForDes> ().enabled = false;
@@ -146,7 +146,7 @@ public class TCamForDes : MonoBehaviour
 									
 									napr = Spos.transform.position - hit.point;
 									
-									Des = Instantiate (bulletGround, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+									Des = Instantiate (bulletGround, Spos.transform.position, Quaternion.LookRotation (-napr));
 									burst.Add (Des);
 							}
 					}

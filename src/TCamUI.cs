@@ -103,7 +103,7 @@ public class TCamUI : MonoBehaviour {
 		if (gameObject.GetComponent<MenuCamUI> ().PMenu == null) {
 			// The pause menu is created only once and reused on later pauses; it sits at height 15
 			// above the camera position, turned 90 degrees off the camera parent's yaw.
-			gameObject.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0))as GameObject;
+			gameObject.GetComponent<MenuCamUI> ().PMenu = Instantiate (Menus, new Vector3 (posCam.position.x, 15, posCam.position.z), Quaternion.Euler (0, posCam.parent.rotation.eulerAngles.y - 90, 0));
 		} 
 		MenuCamUI.value = MenuCamUI.Menu.gamePause;
 		gameObject.GetComponent<MenuCamUI> ().enabled = true;
@@ -209,7 +209,7 @@ public class TCamUI : MonoBehaviour {
 					if (Physics.Raycast (emerRay, out hits, 400)) {
 						if (hits.collider.transform.GetComponent<MeshCollider> () || hits.collider.transform.GetComponent<SphereCollider> () || (hits.collider.transform.GetComponent<BoxCollider> () && hits.collider.transform.root.gameObject.GetComponent<ListEVO> ())) {
 							napr = Spos.transform.position - hits.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 							if (hits.transform.root.gameObject.GetComponent<ListTest> ()) {
 								num.GetComponent<BDES4BOX> ().enabled = true;
 							} else {
@@ -217,7 +217,7 @@ public class TCamUI : MonoBehaviour {
 							}
 						} else {
 							napr = Spos.transform.position - hits.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 							num.GetComponent<BDesGround>().enabled = true;
 						}
 					}
@@ -236,7 +236,7 @@ public class TCamUI : MonoBehaviour {
 						napr = Spos.transform.position - hit.point;
 						// Queued bullets get no destroy component enabled here; AllFire enables
 						// BDesGround on them later.
-						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 						burst.Add (num);
 					} else {
 						if (!trig.isPlaying) {
@@ -252,7 +252,7 @@ public class TCamUI : MonoBehaviour {
 				if (Physics.Raycast (ray, out hit, 400)) {
 					Debug.DrawLine (ray.origin, hit.point);
 					napr = Spos.transform.position - hit.point;
-					GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+					GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 					num.GetComponent<BDesGround>().enabled = true;
 				}
 			}
@@ -272,7 +272,7 @@ public class TCamUI : MonoBehaviour {
 						if (Physics.Raycast (emerRay, out hits, 400)) {
 							if (hits.collider.transform.GetComponent<MeshCollider> () || hits.collider.transform.GetComponent<SphereCollider> () || (hits.collider.transform.GetComponent<BoxCollider> () && hits.collider.transform.root.gameObject.GetComponent<ListEVO> ())) {
 								napr = Spos.transform.position - hits.point;
-								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 
 								if (hits.transform.root.gameObject.GetComponent<ListTest> ()) {
 									num1.GetComponent<BDES4BOX> ().enabled = true;
@@ -281,7 +281,7 @@ public class TCamUI : MonoBehaviour {
 								}
 							} else {
 								napr = Spos.transform.position - hits.point;
-								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 								num1.GetComponent<BDesGround>().enabled = true;
 							}
 						}
@@ -295,7 +295,7 @@ public class TCamUI : MonoBehaviour {
 						Debug.DrawLine (ray.origin, hit.point);
 						if (burst.Count < 20) {
 							napr = Spos.transform.position - hit.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 							burst.Add (num);
 						} else {
 							if (!trig.isPlaying) {
@@ -311,7 +311,7 @@ public class TCamUI : MonoBehaviour {
 					if (Physics.Raycast (ray, out hit, 400)) {
 						Debug.DrawLine (ray.origin, hit.point);
 						napr = Spos.transform.position - hit.point;
-						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr))as GameObject;
+						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 						num.GetComponent<BDesGround>().enabled = true;
 					}
 				}
