@@ -103,9 +103,7 @@ public class BDES4BOX : MonoBehaviour {
 			
 			if (hito.collider.transform.GetComponent<MeshCollider> ()) {
 				
-				Transform gerto = hito.collider.transform;
-
-				Trigg (gerto);
+				Trigg (hito.collider.transform);
 
 			}  else if (origin != null) {  
 				 // Without this, a miss on a non-mesh collider leaves the projectile idle until
@@ -121,9 +119,7 @@ public class BDES4BOX : MonoBehaviour {
 
 			if (hitt.collider.transform.GetComponent<MeshCollider> ()) {
 
-				Transform gert = hitt.collider.transform;
-
-				Trigg (gert);
+				Trigg (hitt.collider.transform);
 
 				shotEn = true;
 

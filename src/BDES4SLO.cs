@@ -79,13 +79,11 @@ public class BDES4SLO : MonoBehaviour {
 			// empty.
 			if (CEL1 != null && CEL2 == null && hito.collider.transform.GetComponent<SphereCollider> ()) {
 						
-						Transform gerto = hito.collider.transform;
-
 						gertva2 = hito.collider.transform;
 						
 						dir = transform.position - hit.point;
 				
-						Trigg (gerto);
+						Trigg (gertva2);
 						
 						
 						CEL2 = hito.collider.transform.root.gameObject;
@@ -104,11 +102,9 @@ public class BDES4SLO : MonoBehaviour {
 
 				if (CEL2 != null && CEL3 == null && hitt.collider.transform.GetComponent<SphereCollider> ()) {
 						
-						Transform gert = hitt.collider.transform;
-
 						gertva3 = hitt.collider.transform;
 						
-						Trigg (gert);
+						Trigg (gertva3);
 						
 						
 						CEL3 = hitt.collider.transform.root.gameObject;

@@ -46,10 +46,8 @@ public class BDesEXP : MonoBehaviour
 		}
 
 		RaycastHit hit2;
-		Transform gert;
 		if(Physics.Raycast(ray, out hit2, 100f) && hit2.collider.transform.GetComponent<MeshCollider>()){
-			gert = hit2.collider.transform;
-			Trigg(gert);
+			Trigg(hit2.collider.transform);
 		}
 		else if(origin != null)
 		{
@@ -78,8 +76,7 @@ public class BDesEXP : MonoBehaviour
 		// A third cast; a mesh hit here means three groups were marked, so origin, origin1 and
 		// origin2 are all used.
 		if(Physics.Raycast(ray, out hit2, 100f) && hit2.collider.transform.GetComponent<MeshCollider>()){
-			gert = hit2.collider.transform;
-			Trigg(gert);
+			Trigg(hit2.collider.transform);
 
 			Instantiate(BAM, hit.point, Quaternion.LookRotation(dir));
 			Destrak();

@@ -62,12 +62,10 @@ public class BDesEXP3 : MonoBehaviour
 
 		
 		RaycastHit hit2;
-		Transform gert;
 		// Once two groups are marked, the third cast below flies and breaks, so this one stays out.
 		if(origin1 == null){
 			if (Physics.Raycast(ray, out hit2, 200f) && hit2.collider.transform.GetComponent<MeshCollider>()) {
-				gert = hit2.collider.transform;
-				Trigg(gert);
+				Trigg(hit2.collider.transform);
 			}
 			else if(origin == null)
 			{
@@ -106,8 +104,7 @@ public class BDesEXP3 : MonoBehaviour
 
 		// A mesh hit here means a further group was marked this frame.
 		if(Physics.Raycast(ray, out hit2, 200f) && hit2.collider.transform.GetComponent<MeshCollider>()){
-				Transform gert1 = hit2.collider.transform;
-				Trigg(gert1);
+				Trigg(hit2.collider.transform);
 				
 				if(bdist < tdist)
 				{

@@ -82,10 +82,8 @@ public class BDesEXP4 : MonoBehaviour
 		}
 
 		RaycastHit hit2;
-		Transform gert;
 		if(Physics.Raycast(ray, out hit2, 300f) && hit2.collider.transform.GetComponent<MeshCollider>()){
-			gert = hit2.collider.transform;
-			Trigg(gert);
+			Trigg(hit2.collider.transform);
 		}
 		else if(origin != null)
 		{
@@ -102,8 +100,7 @@ public class BDesEXP4 : MonoBehaviour
 		// Ignore Raycast layer.
 		if(Physics.Raycast(ray, out hit3, 300f) && hit3.collider.transform.GetComponent<MeshCollider>()){
 
-			Transform gert1 = hit3.collider.transform;
-			Trigg(gert1);
+			Trigg(hit3.collider.transform);
 			
 			shotEn = true;
 		}

@@ -20,8 +20,7 @@ public class DSYSTouch : MonoBehaviour {
 		// Any drag faster than 3 pixels per frame cancels the shot until all fingers lift.
 		if(Input.touchCount == 1)
 		{
-			var tci = Input.GetTouch(0).deltaPosition.magnitude;
-			if(tci>3)
+			if(Input.GetTouch(0).deltaPosition.magnitude>3)
 			{
 				shot = false;
 			}
@@ -64,7 +63,6 @@ public class DSYSTouch : MonoBehaviour {
 							{
 								trn.gameObject.layer = 2;
 							}
-							Vector3 cpos = Camera.main.gameObject.transform.position;
 							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr));
 							// The force points from the camera towards the hit point, scaled by
 							// 100.
@@ -77,22 +75,17 @@ public class DSYSTouch : MonoBehaviour {
 							Destroy(gertva.gameObject);
 							foreach (Transform trn1 in band1)
 							{
-								Vector3 lpos1 = trn1.localPosition;
 								trn1.parent = null;
-								Vector3 longvect = trn1.transform.position - cpos;
 								trn1.localScale = new Vector3(90, 89.99997f, 89.99997f);
 							}
 							foreach (Transform trn in band)
 							{
-								Vector3 lpos = trn.localPosition;
 								trn.parent = null;
-								Vector3 longvect = trn.transform.position - cpos;
 								trn.localScale = new Vector3(90, 89.99997f, 89.99997f);
 							}
 						}
 						else if(hit.collider.transform.GetComponent<MeshCollider>())
 						{
-							Vector3 cpos = Camera.main.gameObject.transform.position;
 							GameObject clone = Instantiate(bullet, Camera.main.gameObject.transform.position, Quaternion.LookRotation(-napr));
 							Vector3 mZ = clone.transform.position - hit.point;
 							clone.GetComponent<Rigidbody>().isKinematic = false;
@@ -100,9 +93,7 @@ public class DSYSTouch : MonoBehaviour {
 							Destroy(gertva.gameObject);
 							foreach (Transform trn in band)
 							{
-								Vector3 lpos = trn.localPosition;
 								trn.parent = null;
-								Vector3 longvect = trn.transform.position - cpos;
 								trn.localScale = new Vector3(90, 89.99997f, 89.99997f);
 							}
 						}

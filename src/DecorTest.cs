@@ -38,10 +38,9 @@ public class DecorTest : MonoBehaviour {
 			{
 				Vector3 nap = Center.position - tr.gameObject.transform.position;
 				Ray r = new Ray(Center.position, -nap);
-				Vector3 bb = tr.transform.position;
 				// Each press moves every part 10% of the way toward a point otstup units out from
 				// Center along the same ray.
-				tr.transform.position = Vector3.Lerp(bb, r.GetPoint(otstup), 0.1f);
+				tr.transform.position = Vector3.Lerp(tr.transform.position, r.GetPoint(otstup), 0.1f);
 			}
 			sp = false;
 		}
@@ -51,8 +50,7 @@ public class DecorTest : MonoBehaviour {
 			// component on each part.
 			foreach(MeshRenderer tr in tranS)
 			{
-				Vector3 bb = tr.transform.localPosition;
-				tr.transform.localPosition = Vector3.Lerp(bb, tr.gameObject.GetComponent<Vector>().defPos, 0.3f);
+				tr.transform.localPosition = Vector3.Lerp(tr.transform.localPosition, tr.gameObject.GetComponent<Vector>().defPos, 0.3f);
 			}
 		}
 	}

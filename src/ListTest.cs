@@ -21,8 +21,7 @@ public class ListTest : MonoBehaviour {
 
     void OnEnable () {
         Cams = Camera.main.transform.parent.transform;
-        tulo[] comps = gameObject.GetComponentsInChildren<tulo>();
-        gmo.AddRange(comps);
+        gmo.AddRange(gameObject.GetComponentsInChildren<tulo>());
     }
 
     void Update () {
@@ -91,8 +90,7 @@ public class ListTest : MonoBehaviour {
         // 5.
         if (transform.root.gameObject == RHRoot.root) {
             if (i == 4 || i == 5) {
-                GameObject RK = RHRoot.RH;
-                RukiNogi(RK);
+                RukiNogi(RHRoot.RH);
             }
 
         }
@@ -113,8 +111,7 @@ public class ListTest : MonoBehaviour {
                     // kons each frame.
                     trash = kon;
                     if (kon.transform.parent.gameObject.tag == "ryka") {
-                        GameObject rkk = kon.transform.parent.gameObject;
-                        ruka[] listRuka = rkk.GetComponentsInChildren<ruka>();
+                        ruka[] listRuka = kon.transform.parent.gameObject.GetComponentsInChildren<ruka>();
                         foreach(ruka ruk in listRuka) {
                             // x is the number of the last childless ruka segment found, and
                             // segments numbered above it that still have children split off.
@@ -148,8 +145,7 @@ public class ListTest : MonoBehaviour {
                         // numbered above the connector's number y detaches.
                         if (kon.transform.parent.gameObject.name == "LLeg") {
                             y = int.Parse(kon.transform.gameObject.name);
-                            GameObject Nog = kon.transform.parent.gameObject;
-                            noga[] listN = Nog.GetComponentsInChildren<noga>();
+                            noga[] listN = kon.transform.parent.gameObject.GetComponentsInChildren<noga>();
                             GameObject des = new GameObject();
                             des.transform.position = transform.position;
                             foreach(noga nogx in listN) {
@@ -176,8 +172,7 @@ public class ListTest : MonoBehaviour {
                             }
                         } else if (kon.transform.parent.gameObject.name == "RLeg") {
                             y = int.Parse(kon.transform.gameObject.name);
-                            GameObject Nog = kon.transform.parent.gameObject;
-                            noga[] listN = Nog.GetComponentsInChildren<noga>();
+                            noga[] listN = kon.transform.parent.gameObject.GetComponentsInChildren<noga>();
                             GameObject des = new GameObject();
                             des.transform.position = transform.position;
                             foreach(noga nogx in listN) {
@@ -235,8 +230,7 @@ public class ListTest : MonoBehaviour {
             RK.GetComponent<SoundTest>().enabled = true;
             Cams.GetComponent<TCamUI>().ListofDes.Add(RK);
             if(RK.GetComponent<tulo>()){
-                tulo rtrt = RK.GetComponent<tulo>();
-                Destroy(rtrt);
+                Destroy(RK.GetComponent<tulo>());
             }
         }
     }

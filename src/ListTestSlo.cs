@@ -30,8 +30,7 @@ public class ListTestSlo : MonoBehaviour
     {
         // Collects every tulo under this object once on enable; breaks remove entries from gmo
         // later, so nothing is lost when a piece is detached.
-        tulo[] tulo = gameObject.GetComponentsInChildren<tulo>();
-        gmo.AddRange(tulo);
+        gmo.AddRange(gameObject.GetComponentsInChildren<tulo>());
     }
     void Update()
     {
@@ -135,8 +134,7 @@ public class ListTestSlo : MonoBehaviour
             // shares RHRoot's root.
             if (i == 4 || i == 5)
             {
-                GameObject RH = RHRoot.RH;
-                RukiNogi(RH);
+                RukiNogi(RHRoot.RH);
             }
         }
         // Breaking segment 12 frees both legs; a leg with no parent has been freed already and is
@@ -162,10 +160,9 @@ public class ListTestSlo : MonoBehaviour
                     trash = item;
                     if (item.transform.parent.gameObject.tag == "ryka")
                     {
-                        GameObject Ryka = item.transform.parent.gameObject;
                         // Under this arm, the ruka with no children sets x, so every ruka with a
                         // higher number that still has children is cut off.
-                        ruka[] r = Ryka.GetComponentsInChildren<ruka>();
+                        ruka[] r = item.transform.parent.gameObject.GetComponentsInChildren<ruka>();
                         foreach (ruka rr in r)
                         {
                             if (rr.transform.childCount == 0)
@@ -200,8 +197,7 @@ public class ListTestSlo : MonoBehaviour
                         if (item.transform.parent.gameObject.name == "LLeg")
                         {
                             y = Int32.Parse(item.transform.gameObject.name);
-                            GameObject Noga = item.transform.parent.gameObject;
-                            noga[] r = Noga.GetComponentsInChildren<noga>();
+                            noga[] r = item.transform.parent.gameObject.GetComponentsInChildren<noga>();
                             GameObject RNoga = new GameObject();
                             foreach (noga rr in r)
                             {
@@ -237,8 +233,7 @@ public class ListTestSlo : MonoBehaviour
                         else if (item.transform.parent.gameObject.name == "RLeg")
                         {
                             y = Int32.Parse(item.transform.gameObject.name);
-                            GameObject Noga = item.transform.parent.gameObject;
-                            noga[] r = Noga.GetComponentsInChildren<noga>();
+                            noga[] r = item.transform.parent.gameObject.GetComponentsInChildren<noga>();
                             GameObject RNoga = new GameObject();
                             foreach (noga rr in r)
                             {
@@ -306,8 +301,7 @@ public class ListTestSlo : MonoBehaviour
             // body.
             if (RK.GetComponent<tulo>())
             {
-                tulo TU = RK.GetComponent<tulo>();
-                Destroy(TU);
+                Destroy(RK.GetComponent<tulo>());
             }
         }
     }

@@ -572,8 +572,7 @@ public class MenuCamUI:MonoBehaviour{
 			}
 			// Resetting the line to its start position also resets SelObjp to SelectObjPos, so
 			// that object's z must equal startLinepoz or the swipe limits shift.
-			Vector3 loop1 = LineOfObj.position;
-			if (loop1.z != startLinepoz) {
+			if (LineOfObj.position.z != startLinepoz) {
 				LineOfObj.position = new Vector3 (LineOfObj.position.x, LineOfObj.position.y, startLinepoz);
 				SelObjp = SelectObjPos.position;
 			}
@@ -623,8 +622,7 @@ public class MenuCamUI:MonoBehaviour{
 			// reparented under CAM. After that this script disables itself and TCamUI takes over.
 			if (transform.rotation.eulerAngles.y > togame.eulerAngles.y - 0.01f) {
 				if (transform.rotation.eulerAngles.y < togame.eulerAngles.y + 0.01f) {
-					Vector3 belp1 = transform.position;
-					LerpFromTo (transform, belp1, posCam.position, 0.1f);
+					LerpFromTo (transform, transform.position, posCam.position, 0.1f);
 					CAM.GetComponent<TouchCam> ().Ready ();
 					if (transform.position.y > posCam.position.y - 0.01f) {
 						if (transform.position.y < posCam.position.y + 0.01f) {
@@ -666,14 +664,12 @@ public class MenuCamUI:MonoBehaviour{
 			pauseSun = Quaternion.Euler (50, PMenu.transform.rotation.eulerAngles.y - 0, 0);
 			MenuRot (pauseRot);
 			SunRot (pauseSun);
-			Vector3 helpP1 = transform.position;
-			LerpFromTo (transform, helpP1, PMenu.transform.position, 0.2f);
+			LerpFromTo (transform, transform.position, PMenu.transform.position, 0.2f);
 			break;
 		case Menu.gameBack:
 			MenuRot (returnCamRot);
 			SunRot (defSun);
-			Vector3 helpG1 = transform.position;
-			LerpFromTo (transform, helpG1, startPosA, 0.2f);
+			LerpFromTo (transform, transform.position, startPosA, 0.2f);
 			// Only y is compared against startPosA. x and z are assumed to have converged by then,
 			// and the local position is then forced to returnCapPos.
 			if (transform.position.y > startPosA.y - 0.01f) {
@@ -696,12 +692,10 @@ public class MenuCamUI:MonoBehaviour{
 			}
 			break;
 		case Menu.toMainm:
-			Vector3 helpM1 = transform.position;
-			LerpFromTo (transform, helpM1, MainM.position, 0.1f);
+			LerpFromTo (transform, transform.position, MainM.position, 0.1f);
 			MainM.gameObject.SetActive (true);
 			LineOfObj.gameObject.SetActive (true);
-			Vector3 loop2 = LineOfObj.position;
-			if (loop2.z != startLinepoz) {
+			if (LineOfObj.position.z != startLinepoz) {
 				LineOfObj.position = new Vector3 (LineOfObj.position.x, LineOfObj.position.y, startLinepoz);
 				SelObjp = SelectObjPos.position;
 			}
@@ -754,8 +748,7 @@ public class MenuCamUI:MonoBehaviour{
 						if (enable && SelObjp.z < maxLinepos && number < 3 && Input.GetTouch (0).deltaPosition.x < 0) {
 							Vector3 belp1 = new Vector3 (SelObjp.x, SelObjp.y, SelObjp.z + 8);
 							dist = Vector3.Distance (LineOfObj.position, belp1);
-							float speeed = 0 + Input.GetTouch (0).deltaPosition.x;
-							LineOfObj.Translate (Vector3.forward * Time.deltaTime * -speeed * 2);
+							LineOfObj.Translate (Vector3.forward * Time.deltaTime * -Input.GetTouch (0).deltaPosition.x * 2);
 							if (dist < 6.5f) {
 								SelObjp = belp1;
 								speed = 15f;
@@ -776,8 +769,7 @@ public class MenuCamUI:MonoBehaviour{
 						if (enable && SelObjp.z > startLinepoz && number > 1 && Input.GetTouch (0).deltaPosition.x > 0) {
 							Vector3 belp1 = new Vector3 (SelObjp.x, SelObjp.y, SelObjp.z - 8);
 							dist = Vector3.Distance (LineOfObj.position, belp1);
-							float speeed = 0 + Input.GetTouch (0).deltaPosition.x;
-							LineOfObj.Translate (Vector3.back * Time.deltaTime * speeed * 2);
+							LineOfObj.Translate (Vector3.back * Time.deltaTime * Input.GetTouch (0).deltaPosition.x * 2);
 							if (dist < 6.5f) {
 								SelObjp = belp1;
 								speed = 15f;
@@ -975,9 +967,8 @@ public class MenuCamUI:MonoBehaviour{
 	/// </summary>
 	void RemoveBullets(){
 		foreach(GameObject b in GetComponent<TCamUI>().burst){
-			GameObject gO = b;
-			if (gO != null) {
-				Destroy (gO.gameObject);
+			if (b != null) {
+				Destroy (b);
 			}
 		}
 		GetComponent<TCamUI> ().burst.Clear();

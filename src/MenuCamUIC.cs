@@ -250,8 +250,7 @@ public class MenuCamUIC : MonoBehaviour
                     swipes = false;
                 }
 
-                Vector3 vec = LineOfObj.position;
-                if (vec.z != startLinepoz)
+                if (LineOfObj.position.z != startLinepoz)
                 {
                     LineOfObj.position = new Vector3(LineOfObj.position.x, LineOfObj.position.y, startLinepoz);
                     SelObjp = SelectObjPos.position;
@@ -288,8 +287,7 @@ public class MenuCamUIC : MonoBehaviour
             case Menu.exit:
                 if (yes.parent.name == "ToMainM")
                 {
-                    Vector3 from = eXBut.position;
-                    LerpFromTo(eXBut, from, eXButSPos, 0.2f);
+                    LerpFromTo(eXBut, eXBut.position, eXButSPos, 0.2f);
                 }
                 // Within 0.5 of the hidden x the dialog counts as closed: menu colliders go back
                 // to layer 0 and the buttons are hidden. Otherwise layer 2 (Ignore Raycast) keeps
@@ -307,11 +305,9 @@ public class MenuCamUIC : MonoBehaviour
                     no.GetComponent<MeshRenderer>().enabled = true;
                 }
 
-                Vector3 froms = yes.transform.position;
-                LerpFromTo(yes.transform, froms, yesPos, 0.1f);
+                LerpFromTo(yes.transform, yes.transform.position, yesPos, 0.1f);
                 yes.transform.localRotation = Quaternion.Slerp(yes.transform.localRotation, butRot, Time.deltaTime * 4 * t);
-                Vector3 fromss = no.transform.position;
-                LerpFromTo(no.transform, fromss, noPos, 0.1f);
+                LerpFromTo(no.transform, no.transform.position, noPos, 0.1f);
                 no.transform.localRotation = Quaternion.Slerp(no.transform.localRotation, butRot, Time.deltaTime * 4 * t);
                 break;
 
@@ -326,8 +322,7 @@ public class MenuCamUIC : MonoBehaviour
                 // Waits until the yaw is within 0.01 degrees of togame before flying to posCam.
                 if (transform.rotation.eulerAngles.y > togame.eulerAngles.y - 0.01f && transform.rotation.eulerAngles.y < togame.eulerAngles.y + 0.01f)
                 {
-                    Vector3 from = transform.position;
-                    LerpFromTo(transform, from, posCam.position, 0.1f);
+                    LerpFromTo(transform, transform.position, posCam.position, 0.1f);
                     CAM.GetComponent<TouchCam>().Ready();
                     // Once within 0.01 on x, the camera snaps under CAM at a fixed offset and
                     // hands control to TCamUI.
@@ -353,14 +348,12 @@ public class MenuCamUIC : MonoBehaviour
                 returnCamRot = Quaternion.Euler(transform.rotation.eulerAngles.x + CAM.transform.rotation.eulerAngles.x, CAM.transform.rotation.eulerAngles.y, CAM.transform.rotation.eulerAngles.z);
                 Quaternion PauseRot = Quaternion.Euler(PMenu.transform.rotation.eulerAngles.x + 14, PMenu.transform.rotation.eulerAngles.y, PMenu.transform.rotation.eulerAngles.z);
                 MenuRot(PauseRot);
-                    Vector3 from1 = transform.position;
-                    LerpFromTo(transform, from1, PMenu.transform.position, 0.2f);
+                    LerpFromTo(transform, transform.position, PMenu.transform.position, 0.2f);
                 break;
             case Menu.gameBack:
             
                 MenuRot(returnCamRot);
-                Vector3 from2 = transform.position;
-                LerpFromTo(transform, from2, startPosA, 0.2f);
+                LerpFromTo(transform, transform.position, startPosA, 0.2f);
 
                 // Arrival is tested on y only, with a tolerance of 0.01.
                 if (transform.position.y > startPosA.y - 0.01f && transform.position.y < startPosA.y + 0.01f)
@@ -383,8 +376,7 @@ public class MenuCamUIC : MonoBehaviour
                 break;
 
             case Menu.toMainm:
-                Vector3 fromm = transform.position;
-                LerpFromTo(transform, fromm, MainM.position, 0.1f);
+                LerpFromTo(transform, transform.position, MainM.position, 0.1f);
                 MenuRot(main);
                 EraseTarget();
                 break;

@@ -19,13 +19,11 @@ public class RasstrelTouch : MonoBehaviour {
 		if(Input.touchCount == 1)
 		{
 			Touch touch = Input.GetTouch(0);
-			var delta = touch.deltaPosition.magnitude;
-			if(delta > 3)
+			if(touch.deltaPosition.magnitude > 3)
 			{shot = false;}
 			if(shot)
 			{
-				var Telo = Input.GetTouch(0);
-				if (Telo.phase == TouchPhase.Ended)
+				if (touch.phase == TouchPhase.Ended)
 				{
 					Ray vecRay = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 					RaycastHit hitInfo;

@@ -44,11 +44,9 @@ public class TCamForDes : MonoBehaviour
 		if (Input.touchCount > 1)
 			shot = false;
 		if (Input.touchCount == 1) {
-			Touch touchi = Input.GetTouch (0);
-			float F = touchi.deltaPosition.magnitude;
 			// A drag of more than 0.5 pixels in one frame is treated as camera movement rather
 			// than a tap.
-			if (F > 0.5f) {
+			if (Input.GetTouch (0).deltaPosition.magnitude > 0.5f) {
 				shot = false;
 				BullTrigg.shottt = true;
 			}
@@ -223,11 +221,10 @@ public class TCamForDes : MonoBehaviour
 
 	void TimeTune (float acTime)
 	{
-		float Timing = Time.timeScale;
 		// This moves 10% of the remaining distance each call, so the scale eases toward the target
 		// over several frames. For example, going from 1 toward 0.001 gives 0.9001 after the first
 		// call.
-		Time.timeScale = Mathf.Lerp (Timing, acTime, 0.1f);
+		Time.timeScale = Mathf.Lerp (Time.timeScale, acTime, 0.1f);
 		// Physics steps scale with the time scale, keeping the same number of physics steps per
 		// real second. For example, a scale of 0.5 gives a step of 0.02 × 0.5 = 0.01.
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;

@@ -188,9 +188,8 @@ public class TCamUI : MonoBehaviour {
 			shot = false;
 		}
 		if(Input.touchCount == 1) {
-			float dif = Input.GetTouch(0).deltaPosition.magnitude;
 			// Movement of more than 3 pixels in one frame counts as a drag.
-			if (dif > 3) {
+			if (Input.GetTouch(0).deltaPosition.magnitude > 3) {
 				shot = false;
 				BullTrigg.shottt = true;
 			} 
@@ -390,8 +389,7 @@ public class TCamUI : MonoBehaviour {
 	/// </summary>
 	void TimeTune(float acTime)
 	{
-		float startTime = Time.timeScale;
-		Time.timeScale = Mathf.Lerp (startTime, acTime, 0.1f);
+		Time.timeScale = Mathf.Lerp (Time.timeScale, acTime, 0.1f);
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 	}
 }

@@ -192,20 +192,17 @@ public class TouchCam : MonoBehaviour {
 		switch(posCamP){
 		case Poses.camS:
 			if (camPivot.localPosition != camStPos) {
-				Vector3 camPos = camPivot.localPosition;
-				camPivot.localPosition = Vector3.Lerp (camPos,camStPos,0.05f);
+				camPivot.localPosition = Vector3.Lerp (camPivot.localPosition,camStPos,0.05f);
 			}
 			break;
 		case Poses.camH:
 			if (camPivot.localPosition != camHiPos) {
-				Vector3 camPos = camPivot.localPosition;
-				camPivot.localPosition = Vector3.Lerp (camPos,camHiPos,0.05f);
+				camPivot.localPosition = Vector3.Lerp (camPivot.localPosition,camHiPos,0.05f);
 			}
 			break;
 		case Poses.camL:
 			if (camPivot.localPosition != camLowPos) {
-				Vector3 camPos = camPivot.localPosition;
-				camPivot.localPosition = Vector3.Lerp (camPos,camLowPos,0.05f);
+				camPivot.localPosition = Vector3.Lerp (camPivot.localPosition,camLowPos,0.05f);
 			}
 			break;
 		}

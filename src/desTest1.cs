@@ -17,9 +17,7 @@ public class desTest1 : MonoBehaviour {
 		if (Input.touchCount == 3) {
 			foreach (Rigidbody dd in detal) {
 				Vector3 direct = dd.transform.position - centr.position;
-				float diff;
-				diff = direct.magnitude;
-				if (diff < 3f) {
+				if (direct.magnitude < 3f) {
 					// direct is a world-space direction, so it moves the part in world space.
 					dd.transform.Translate (direct * Time.deltaTime, Space.World);
 				}
