@@ -632,7 +632,7 @@ public class MenuCamUI:MonoBehaviour{
 							} else {
 								transform.localPosition = new Vector3 (0, 0.8f, -5f);
 							}
-							transform.localRotation = Quaternion.Euler (7, 0, 0);
+							transform.localRotation = shotCamRot;
 							CAM.GetComponent<TouchCam> ().enabled = true;
 							// After the local rotation is set exactly to 7°, this check always
 							// passes. The 0.06 window only guards against float error in
@@ -676,7 +676,7 @@ public class MenuCamUI:MonoBehaviour{
 				if (transform.position.y < startPosA.y + 0.01f) {
 					transform.SetParent (CAM.transform);
 					transform.localPosition = returnCapPos;
-					transform.localRotation = Quaternion.Euler (7, 0, 0);
+					transform.localRotation = shotCamRot;
 					CAM.GetComponent<camTest> ().enabled = true;
 					CAM.GetComponent<TouchCam> ().enabled = true;
 					GetComponent<TCamUI> ().enabled = true;

@@ -87,8 +87,7 @@ public class MenuCamUIC : MonoBehaviour
         startG = Quaternion.Euler(MainM.rotation.eulerAngles.x + 14, MainM.rotation.eulerAngles.y + 90, MainM.rotation.eulerAngles.z);
         main = Quaternion.Euler(MainM.rotation.eulerAngles.x + 14, MainM.rotation.eulerAngles.y, MainM.rotation.eulerAngles.z);
         options = Quaternion.Euler(MainM.rotation.eulerAngles.x - 60, MainM.rotation.eulerAngles.y - 90, MainM.rotation.eulerAngles.z);
-        // Must equal the local rotation set when parenting to CAM; the ingame hand-off compares
-        // against it.
+        // The local rotation set when parenting to CAM; the ingame hand-off compares against it.
         shotCamRot = Quaternion.Euler(13.946f, 0, 0);
         togame = Quaternion.Euler(MainM.rotation.eulerAngles.x + 14, MainM.rotation.eulerAngles.y - 90, MainM.rotation.eulerAngles.z);
     }
@@ -330,7 +329,7 @@ public class MenuCamUIC : MonoBehaviour
                     {
                         transform.SetParent(CAM.transform);
                         transform.localPosition = new Vector3(-0.19f, 0.8f, -3.5f);
-                        transform.localRotation = Quaternion.Euler(13.946f, 0f, 0f);
+                        transform.localRotation = shotCamRot;
                         if (transform.localRotation == shotCamRot)
                         {
                             gameObject.GetComponent<TCamUI>().enabled = true;
@@ -360,7 +359,7 @@ public class MenuCamUIC : MonoBehaviour
                 {
                     transform.SetParent(CAM.transform);
                     transform.localPosition = returnCapPos;
-					transform.localRotation = Quaternion.Euler(13.946f, 0f, 0f);
+					transform.localRotation = shotCamRot;
                     CAM.GetComponent<camTest>().enabled = true;
                     CAM.GetComponent<TouchCam>().enabled = true;
                     gameObject.GetComponent<TCamUI>().enabled = true;
