@@ -97,13 +97,13 @@ public class BDES4BOX : MonoBehaviour {
 				
 				Trigg (gertva1);}}
 
-		RaycastHit hito ;
+		RaycastHit hit2 ;
 		
-		if (Physics.Raycast (ray, out hito, 300)) {
+		if (Physics.Raycast (ray, out hit2, 300)) {
 			
-			if (hito.collider.transform.GetComponent<MeshCollider> ()) {
+			if (hit2.collider.transform.GetComponent<MeshCollider> ()) {
 				
-				Trigg (hito.collider.transform);
+				Trigg (hit2.collider.transform);
 
 			}  else if (origin != null) {  
 				 // Without this, a miss on a non-mesh collider leaves the projectile idle until
@@ -113,13 +113,13 @@ public class BDES4BOX : MonoBehaviour {
 			}
 				}
 
-		RaycastHit hitt ;
+		RaycastHit hit3 ;
 
-		if (Physics.Raycast (ray, out hitt, 300)) {
+		if (Physics.Raycast (ray, out hit3, 300)) {
 
-			if (hitt.collider.transform.GetComponent<MeshCollider> ()) {
+			if (hit3.collider.transform.GetComponent<MeshCollider> ()) {
 
-				Trigg (hitt.collider.transform);
+				Trigg (hit3.collider.transform);
 
 				shotEn = true;
 

@@ -71,22 +71,22 @@ public class BDES4SLO : MonoBehaviour {
 			
 		}
 
-		RaycastHit hito ;
+		RaycastHit hit2 ;
 	
-		if (Physics.Raycast (ray, out hito, 1)) {
+		if (Physics.Raycast (ray, out hit2, 1)) {
 			
 			// The second target is taken only after the first structure is set and while CEL2 is
 			// empty.
-			if (CEL1 != null && CEL2 == null && hito.collider.transform.GetComponent<SphereCollider> ()) {
+			if (CEL1 != null && CEL2 == null && hit2.collider.transform.GetComponent<SphereCollider> ()) {
 						
-						gertva2 = hito.collider.transform;
+						gertva2 = hit2.collider.transform;
 						
 						dir = transform.position - hit.point;
 				
 						Trigg (gertva2);
 						
 						
-						CEL2 = hito.collider.transform.root.gameObject;
+						CEL2 = hit2.collider.transform.root.gameObject;
 						
 					
 			// Without a second target it breaks what it has; once CEL2 is set, the third block does.
@@ -95,19 +95,19 @@ public class BDES4SLO : MonoBehaviour {
 			}
 			
 
-		RaycastHit hitt ;
+		RaycastHit hit3 ;
 
-		if (Physics.Raycast (ray, out hitt, 1)) {
+		if (Physics.Raycast (ray, out hit3, 1)) {
 
 
-				if (CEL2 != null && CEL3 == null && hitt.collider.transform.GetComponent<SphereCollider> ()) {
+				if (CEL2 != null && CEL3 == null && hit3.collider.transform.GetComponent<SphereCollider> ()) {
 						
-						gertva3 = hitt.collider.transform;
+						gertva3 = hit3.collider.transform;
 						
 						Trigg (gertva3);
 						
 						
-						CEL3 = hitt.collider.transform.root.gameObject;
+						CEL3 = hit3.collider.transform.root.gameObject;
 
 						// With all three slots filled the breakup runs at once.
 						FullDes ();
@@ -135,7 +135,7 @@ public class BDES4SLO : MonoBehaviour {
 	
 	
 	
-	void Trigg(Transform Gg) {
+	void Trigg(Transform Gertva) {
 		
 		
 		
@@ -143,7 +143,7 @@ public class BDES4SLO : MonoBehaviour {
 		
 		if (origin == null) {
 			
-			origin = Gg.parent.gameObject;
+			origin = Gertva.parent.gameObject;
 			
 			Mm = origin.GetComponentsInChildren<SphereCollider> ();
 		}
@@ -151,7 +151,7 @@ public class BDES4SLO : MonoBehaviour {
 		else if (origin1 == null) {
 			
 			
-			origin1 = Gg.parent.gameObject;
+			origin1 = Gertva.parent.gameObject;
 			
 			Mm = origin1.GetComponentsInChildren<SphereCollider> ();
 		}
@@ -161,7 +161,7 @@ public class BDES4SLO : MonoBehaviour {
 
 
 
-			origin2 = Gg.parent.gameObject;
+			origin2 = Gertva.parent.gameObject;
 			
 			Mm = origin2.GetComponentsInChildren<SphereCollider> ();
 		}

@@ -201,7 +201,7 @@ public class BDesEXP : MonoBehaviour
 			foreach(GameObject bandos in bandosG)
 			{
 				bandos.transform.parent = null;
-				Vector3 newPosition = bandos.transform.position - transform.position;
+				Vector3 coldir = bandos.transform.position - transform.position;
 				// The same fixed scale is set on every piece whatever its earlier size, since
 				// detaching from the parent drops the parent's scaling.
 				bandos.transform.localScale = new Vector3(90f ,89.99997f ,89.99997f);
@@ -212,7 +212,7 @@ public class BDesEXP : MonoBehaviour
 				bandos.GetComponent<Rigidbody>().mass = 5;
 				// Pushes each piece away from the bullet; a piece twice as far gets twice the
 				// force.
-				bandos.GetComponent<Rigidbody>().AddForce(newPosition * power, ForceMode.Force) ;
+				bandos.GetComponent<Rigidbody>().AddForce(coldir * power, ForceMode.Force) ;
 			}
 		}
 	}

@@ -240,14 +240,14 @@ public class BDesEXP3 : MonoBehaviour
 			foreach(GameObject bandos in bandosG)
 			{
 				bandos.transform.parent = null;
-				Vector3 newPosition = bandos.transform.position - transform.position;
+				Vector3 coldir = bandos.transform.position - transform.position;
 				bandos.transform.localScale = new Vector3(90f ,89.99997f ,89.99997f);
 				if(!bandos.GetComponent<Rigidbody>())
 				{
 					bandos.AddComponent<Rigidbody>();
 				}
 				bandos.GetComponent<Rigidbody>().mass = 5;
-				bandos.GetComponent<Rigidbody>().AddForce(newPosition * power, ForceMode.Force) ;
+				bandos.GetComponent<Rigidbody>().AddForce(coldir * power, ForceMode.Force) ;
 			}
 		}
 	}

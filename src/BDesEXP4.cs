@@ -156,7 +156,7 @@ public class BDesEXP4 : MonoBehaviour
 			foreach(GameObject bandos in bandosG)
 			{
 				bandos.transform.parent = null;
-				Vector3 newPosition = bandos.transform.position - transform.position;
+				Vector3 coldir = bandos.transform.position - transform.position;
 				// A smaller fixed scale than in the other scripts.
 				bandos.transform.localScale = new Vector3(0.9f ,0.9f ,0.9f);
 				if(!bandos.GetComponent<Rigidbody>())
@@ -166,7 +166,7 @@ public class BDesEXP4 : MonoBehaviour
 				bandos.GetComponent<Rigidbody>().mass = 5;
 				// The force is negated here, so pieces are pulled toward the bullet rather than
 				// pushed away.
-				bandos.GetComponent<Rigidbody>().AddForce(-newPosition * power, ForceMode.Force);
+				bandos.GetComponent<Rigidbody>().AddForce(-coldir * power, ForceMode.Force);
 			}
 		}
 	}

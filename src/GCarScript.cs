@@ -38,13 +38,13 @@ void FixedUpdate () {
 	RPM = backCols[1].rpm;
 	float v = Input.GetAxis("Vertical");
 	float h = Input.GetAxis("Horizontal");
-	bool jamp = Input.GetButton("Jump");
+	bool jump = Input.GetButton("Jump");
 	// Vertical input in -1..1 scales maxSpeed into motor torque on the rear wheels only.
 	backCols[0].motorTorque = v * maxSpeed;
 	backCols[1].motorTorque = v * maxSpeed;
 	backcolTorque = backCols[0].motorTorque;
 	// Jump brakes all four wheels at once; releasing it clears every brake.
-	if(jamp)
+	if(jump)
 	{
 		backCols[0].brakeTorque = brakeSpeed;
 		backCols[1].brakeTorque = brakeSpeed;

@@ -259,11 +259,11 @@ public class ListTest : MonoBehaviour {
     /// each request.
     /// </summary>
     private void COM () {
-        GameObject bbbcm = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        bbbcm.GetComponent<BoxCollider>().enabled = false;
-        bbbcm.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-        bbbcm.transform.SetParent(gameObject.transform);
-        bbbcm.transform.localPosition = gameObject.GetComponent<Rigidbody>().centerOfMass;
+        GameObject marker = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        marker.GetComponent<BoxCollider>().enabled = false;
+        marker.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+        marker.transform.SetParent(gameObject.transform);
+        marker.transform.localPosition = gameObject.GetComponent<Rigidbody>().centerOfMass;
         visCenterOM = false;
     }
 

@@ -317,9 +317,9 @@ public class ListTestSlo : MonoBehaviour
         
         Transform GeneralCenterOfMass = new GameObject().transform;
         GeneralCenterOfMass.position = new Vector3(0,0,0);
-        foreach (SphereCollider LOH in ListOfColliders)
+        foreach (SphereCollider sc in ListOfColliders)
         {
-            GeneralCenterOfMass.position = GeneralCenterOfMass.position + LOH.transform.position;
+            GeneralCenterOfMass.position = GeneralCenterOfMass.position + sc.transform.position;
         }
         GeneralCenterOfMass.position = GeneralCenterOfMass.position / countCollider;
         // A temporary child is used to turn the world-space average into local space, which

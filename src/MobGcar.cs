@@ -68,7 +68,7 @@ public class MobGcar : MonoBehaviour {
         // The rear-right wheel's rpm drives the rear hinge motors below.
         RPM = backCols[1].rpm;
  
-        bool jumpp = Input.GetButton("Jump");
+        bool jump = Input.GetButton("Jump");
 
         // Rear-wheel drive only. Negative VaXis drives in reverse.
         backCols[0].motorTorque = VaXis * maxSpeed;
@@ -76,7 +76,7 @@ public class MobGcar : MonoBehaviour {
         backcolTorque = backCols[0].motorTorque;
 
         // The Jump button brakes all four wheels. Releasing it clears the brakes.
-        if (jumpp == true)
+        if (jump == true)
         {
             backCols[0].brakeTorque = brakeSpeed;
             backCols[1].brakeTorque = brakeSpeed;

@@ -12,18 +12,18 @@ public class ObjNumberTrigg : MonoBehaviour {
 	}
 	
 	
-	void OnTriggerEnter(Collider misen)
+	void OnTriggerEnter(Collider other)
 	{
-        if (misen != null)
+        if (other != null)
         {
-            if (misen.gameObject.layer == 11)
+            if (other.gameObject.layer == 11)
             {
                 // Layer 11 slots carry their slot number as the tag; a non-numeric tag throws
                 // here.
-                MenuCamUI.number = int.Parse(misen.gameObject.tag);
-                if (misen.GetComponent<ModelSlot>().DesModel != null)
+                MenuCamUI.number = int.Parse(other.gameObject.tag);
+                if (other.GetComponent<ModelSlot>().DesModel != null)
                 {
-                    MenuCamUI.SelObj = misen.GetComponent<ModelSlot>().DesModel;
+                    MenuCamUI.SelObj = other.GetComponent<ModelSlot>().DesModel;
                 }
             }
         }

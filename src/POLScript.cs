@@ -29,34 +29,34 @@ public class POLScript : MonoBehaviour {
             // Only pieces with a grandparent can belong to a floor or a body part.
             if (i.transform.parent && i.transform.parent.parent)
             {
-                GameObject obk = null;
+                GameObject obj = null;
                 if (i.gameObject.transform.parent.parent.gameObject.GetComponent<FloorM>())
                 {
                     var kus = i.gameObject.transform.parent.GetComponentsInChildren<MeshCollider>();
-                    obk = i.gameObject.GetComponentInParent<FloorM>().gameObject;
+                    obj = i.gameObject.GetComponentInParent<FloorM>().gameObject;
                     // Pieces are detached before the FloorM object is destroyed, so they survive
                     // it as loose debris.
                     Desort(kus);
                     // The root's ListEVO records the object before it is destroyed.
-                    obk.transform.root.gameObject.GetComponent<ListEVO>().Demol(obk);
-                    Destroy(obk.gameObject);
+                    obj.transform.root.gameObject.GetComponent<ListEVO>().Demol(obj);
+                    Destroy(obj.gameObject);
 
                 }
                 else if (i.gameObject.transform.parent.parent.GetComponent<tulo>())
                 {
                     var kus = i.gameObject.transform.parent.GetComponentsInChildren<MeshCollider>();
-                    obk = i.gameObject.transform.parent.gameObject;
+                    obj = i.gameObject.transform.parent.gameObject;
                     Desort(kus);
                     // Layer 8 parents go to the detals list, all others to kons.
-                    if (obk.transform.parent.gameObject.layer == 8)
+                    if (obj.transform.parent.gameObject.layer == 8)
                     {
-                        obk.transform.root.GetComponent<ListTest>().detals.Add(obk.transform.parent.gameObject);
-                        Destroy(obk.gameObject);
+                        obj.transform.root.GetComponent<ListTest>().detals.Add(obj.transform.parent.gameObject);
+                        Destroy(obj.gameObject);
                     }
                     else
                     {
-                        obk.transform.root.GetComponent<ListTest>().kons.Add(obk.transform.parent.gameObject);
-                        Destroy(obk.gameObject);
+                        obj.transform.root.GetComponent<ListTest>().kons.Add(obj.transform.parent.gameObject);
+                        Destroy(obj.gameObject);
                     }
                 }
 

@@ -198,11 +198,11 @@ public class TCamForDes : MonoBehaviour
 
 	void AllFire ()
 	{
-		foreach (var Sin in burst) {
+		foreach (var curBull in burst) {
 						// Queued entries may have been destroyed, so nulls are skipped. Only
 						// objects carrying BDesGround are switched on here.
-						if (Sin != null && Sin.GetComponent<BDesGround> ())
-								Sin.GetComponent<BDesGround> ().enabled = true;
+						if (curBull != null && curBull.GetComponent<BDesGround> ())
+								curBull.GetComponent<BDesGround> ().enabled = true;
 				}
 		            // The queue is cleared after firing, so the next slow-mode round can hold five
 		            // new shots.
@@ -213,9 +213,9 @@ public class TCamForDes : MonoBehaviour
 
 	void ReActivate (bool VkilVikl)
 	{
-		foreach (var Sina in ListofDes) {
-				if (Sina != null)
-						Sina.GetComponent<ListTest> ().enabled = VkilVikl;
+		foreach (var Des in ListofDes) {
+				if (Des != null)
+						Des.GetComponent<ListTest> ().enabled = VkilVikl;
 		}
 	}
 

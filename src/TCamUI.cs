@@ -208,16 +208,16 @@ public class TCamUI : MonoBehaviour {
 					if (Physics.Raycast (emerRay, out hits, 400)) {
 						if (hits.collider.transform.GetComponent<MeshCollider> () || hits.collider.transform.GetComponent<SphereCollider> () || (hits.collider.transform.GetComponent<BoxCollider> () && hits.collider.transform.root.gameObject.GetComponent<ListEVO> ())) {
 							napr = Spos.transform.position - hits.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+							GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 							if (hits.transform.root.gameObject.GetComponent<ListTest> ()) {
-								num.GetComponent<BDES4BOX> ().enabled = true;
+								clone.GetComponent<BDES4BOX> ().enabled = true;
 							} else {
-								num.GetComponent<BDES4EVO> ().enabled = true;
+								clone.GetComponent<BDES4EVO> ().enabled = true;
 							}
 						} else {
 							napr = Spos.transform.position - hits.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-							num.GetComponent<BDesGround>().enabled = true;
+							GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+							clone.GetComponent<BDesGround>().enabled = true;
 						}
 					}
 				}
@@ -235,8 +235,8 @@ public class TCamUI : MonoBehaviour {
 						napr = Spos.transform.position - hit.point;
 						// Queued bullets get no destroy component enabled here; AllFire enables
 						// BDesGround on them later.
-						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-						burst.Add (num);
+						GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+						burst.Add (clone);
 					} else {
 						if (!trig.isPlaying) {
 							trig.Play ();
@@ -251,8 +251,8 @@ public class TCamUI : MonoBehaviour {
 				if (Physics.Raycast (ray, out hit, 400)) {
 					Debug.DrawLine (ray.origin, hit.point);
 					napr = Spos.transform.position - hit.point;
-					GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-					num.GetComponent<BDesGround>().enabled = true;
+					GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+					clone.GetComponent<BDesGround>().enabled = true;
 				}
 			}
 		}
@@ -271,17 +271,17 @@ public class TCamUI : MonoBehaviour {
 						if (Physics.Raycast (emerRay, out hits, 400)) {
 							if (hits.collider.transform.GetComponent<MeshCollider> () || hits.collider.transform.GetComponent<SphereCollider> () || (hits.collider.transform.GetComponent<BoxCollider> () && hits.collider.transform.root.gameObject.GetComponent<ListEVO> ())) {
 								napr = Spos.transform.position - hits.point;
-								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+								GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
 
 								if (hits.transform.root.gameObject.GetComponent<ListTest> ()) {
-									num1.GetComponent<BDES4BOX> ().enabled = true;
+									clone.GetComponent<BDES4BOX> ().enabled = true;
 								} else {
-									num1.GetComponent<BDES4EVO> ().enabled = true;
+									clone.GetComponent<BDES4EVO> ().enabled = true;
 								}
 							} else {
 								napr = Spos.transform.position - hits.point;
-								GameObject num1 = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-								num1.GetComponent<BDesGround>().enabled = true;
+								GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+								clone.GetComponent<BDesGround>().enabled = true;
 							}
 						}
 					}
@@ -294,8 +294,8 @@ public class TCamUI : MonoBehaviour {
 						Debug.DrawLine (ray.origin, hit.point);
 						if (burst.Count < 20) {
 							napr = Spos.transform.position - hit.point;
-							GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-							burst.Add (num);
+							GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+							burst.Add (clone);
 						} else {
 							if (!trig.isPlaying) {
 								trig.Play ();
@@ -310,8 +310,8 @@ public class TCamUI : MonoBehaviour {
 					if (Physics.Raycast (ray, out hit, 400)) {
 						Debug.DrawLine (ray.origin, hit.point);
 						napr = Spos.transform.position - hit.point;
-						GameObject num = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
-						num.GetComponent<BDesGround>().enabled = true;
+						GameObject clone = Instantiate (bullet, Spos.transform.position, Quaternion.LookRotation (-napr));
+						clone.GetComponent<BDesGround>().enabled = true;
 					}
 				}
 			}
