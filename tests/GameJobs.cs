@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>The jobs of scene stig (J1 to J13), played through the host as a player would.</summary>
+/// <summary>The jobs of scene stig, played through the host as a player would.</summary>
 public class GameJobs : Game {
 	static bool Near(float a, float b, float tol = 1) { return System.Math.Abs(((a - b) % 360 + 540) % 360 - 180) <= tol; }
 
 	[Fact]
-	public void J1_PlayTurnsToTheModelLineAndEscapeOrBackTurnsBack() {
+	public void PlayTurnsToTheModelLineAndEscapeOrBackTurnsBack() {
 		Play();
 		Do("tap Play", "wait 90");
 		Assert.Equal(MenuCamUI.Menu.start, MenuCamUI.value);
@@ -23,7 +23,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J2_SwipeKeysAndScrollMoveTheLineOneSlotAndTheSlotSetsTheModel() {
+	public void SwipeKeysAndScrollMoveTheLineOneSlotAndTheSlotSetsTheModel() {
 		Play();
 		Do("tap Play", "wait 70", "swipe 700 300 600 300 2", "wait 40");
 		Assert.Equal(8, Find("LineOfObj").transform.position.z, 2);
@@ -44,7 +44,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J3_SelectSpawnsTheModelAndHandsTheCameraToTheRound() {
+	public void SelectSpawnsTheModelAndHandsTheCameraToTheRound() {
 		Play();
 		ToRound();
 		GameObject fig = Find("Figure(Clone)");
@@ -62,7 +62,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J4_AdBeforeTheRoundIsShownOnceThenTheChosenActionGoesOn() {
+	public void AdBeforeTheRoundIsShownOnceThenTheChosenActionGoesOn() {
 		Play();
 		Do("tap Play", "wait 70", "tap Select", "wait 5");
 		Assert.Equal(MenuCamUI.Menu.Ads, MenuCamUI.value);
@@ -77,7 +77,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J5_ShootingAFigurePartBreaksItsGroupAndSplitsTheUnsupportedParts() {
+	public void ShootingAFigurePartBreaksItsGroupAndSplitsTheUnsupportedParts() {
 		Play();
 		ToRound();
 		// Part 2 is above the camera: the shot ends on the play area's wall, as BDES4BOX expects.
@@ -102,7 +102,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J6_ShootingTheBuildingDropsTheUpperFloorsAndTheBalcony() {
+	public void ShootingTheBuildingDropsTheUpperFloorsAndTheBalcony() {
 		Play();
 		ToRound(2);
 		GameObject b = Find("MajjDes(Clone)");
@@ -125,7 +125,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J7_ShootingTheGroundLeavesTheImpactEffectAtThePoint() {
+	public void ShootingTheGroundLeavesTheImpactEffectAtThePoint() {
 		Play();
 		ToRound();
 		Do("tap 640 40");
@@ -139,7 +139,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J8_SlowMotionQueuesUpToTwentyShotsAndFireReleasesThem() {
+	public void SlowMotionQueuesUpToTwentyShotsAndFireReleasesThem() {
 		Play();
 		ToRound();
 		Do("key Space", "wait 120");
@@ -162,7 +162,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J9_DragPinchAndScrollOrbitAndZoomWithinTheLimits() {
+	public void DragPinchAndScrollOrbitAndZoomWithinTheLimits() {
 		Play();
 		ToRound();
 		TouchCam t = Get<TouchCam>("CAM");
@@ -183,7 +183,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J10_ImpactEffectsRemoveThemselvesAndDebrisHittingTheFloorSounds() {
+	public void ImpactEffectsRemoveThemselvesAndDebrisHittingTheFloorSounds() {
 		Play();
 		ToRound();
 		Do("tap 640 40", "wait 10");
@@ -202,7 +202,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J11_PauseMenuReturnsRestartsAndGoesBackToTheMainMenu() {
+	public void PauseMenuReturnsRestartsAndGoesBackToTheMainMenu() {
 		Play();
 		ToRound();
 		Vector3 local = Find("CamHolder").transform.localPosition;
@@ -235,7 +235,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J12_OptionsAreSavedAtOnceAndUsedOnTheNextStart() {
+	public void OptionsAreSavedAtOnceAndUsedOnTheNextStart() {
 		Play();
 		Do("tap Options", "wait 60");
 		Assert.True(Find("opt/SenseS").activeSelf && Find("canv/Back").activeSelf);
@@ -259,7 +259,7 @@ public class GameJobs : Game {
 	}
 
 	[Fact]
-	public void J13_ExitAsksYesOrNoAndYesMutesAndQuits() {
+	public void ExitAsksYesOrNoAndYesMutesAndQuits() {
 		Play();
 		Do("tap Exit", "wait 30");
 		Assert.Equal(ButtonDes.BStat.randomR, Get<ButtonDes>("MainM/Play").status);

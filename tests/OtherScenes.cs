@@ -21,7 +21,7 @@ public class OtherScenes : Game {
 	}
 
 	[Fact]
-	public void J14_TheEarlierShootingCameraFiresQueuesReleasesPausesAndReloads() {
+	public void TheEarlierShootingCameraFiresQueuesReleasesPausesAndReloads() {
 		GameObject floor = Ground();
 		GameObject prefabs = Root("Prefabs", Vector3.zero);
 		GameObject holder = Root("Holder", new Vector3(0, 1, -5));
@@ -85,7 +85,7 @@ public class OtherScenes : Game {
 	}
 
 	[Fact]
-	public void J15_ATapKillsALiveCharacterPushesALooseBodyAndEscapeLoadsTheGame() {
+	public void ATapKillsALiveCharacterPushesALooseBodyAndEscapeLoadsTheGame() {
 		Play("range");
 		Do("wait 5", "tap Character1/chest");
 		Assert.Equal(0.2f, Time.timeScale);
@@ -112,7 +112,7 @@ public class OtherScenes : Game {
 	}
 
 	[Fact]
-	public void J16_TheKeyboardAndTouchCarsDriveSteerBrakeAndMoveTheirParts() {
+	public void TheKeyboardAndTouchCarsDriveSteerBrakeAndMoveTheirParts() {
 		Play("car");
 		GCarScript car = Get<GCarScript>("Car");
 		Input.SetKey(KeyCode.UpArrow, true);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Components that no written scene holds (J17 to J24), each in a small setup of objects.</summary>
+/// <summary>Components that no written scene holds, each in a small setup of objects.</summary>
 public class Setups : Game {
 	static GameObject Bullet(Vector3 at) {
 		GameObject b = Root("Bullet", at);
@@ -17,7 +17,7 @@ public class Setups : Game {
 	[InlineData(typeof(BDesEXP3))]
 	[InlineData(typeof(BDesEXP4))]
 	[InlineData(typeof(BDES4SLO))]
-	public void J17_EarlierBulletsBreakTheGroupsOnTheirLineAndReportThemToListTest(Type bullet) {
+	public void EarlierBulletsBreakTheGroupsOnTheirLineAndReportThemToListTest(Type bullet) {
 		TCamUI cam = Viewer();
 		GameObject fig = Body<ListTest>();
 		fig.SetActive(true);
@@ -55,7 +55,7 @@ public class Setups : Game {
 	[InlineData(typeof(BDesEXP))]
 	[InlineData(typeof(BDesEXP3))]
 	[InlineData(typeof(BDesEXP4))]
-	public void J17_EarlierBulletsBreakALoneGroupWithOrWithoutAWallBehindAndLeaveWhenNothingBreakableIsOnTheLine(Type bullet) {
+	public void EarlierBulletsBreakALoneGroupWithOrWithoutAWallBehindAndLeaveWhenNothingBreakableIsOnTheLine(Type bullet) {
 		foreach (bool group in new[] { true, false }) {
 			foreach (bool wall in new[] { true, false }) {
 				Engine.Clear();
@@ -103,7 +103,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J18_CapsuleAndLayer13BulletsFreeThePiecesBehindTheHit() {
+	public void CapsuleAndLayer13BulletsFreeThePiecesBehindTheHit() {
 		Viewer();
 		GameObject row = Root("Row", new Vector3(0, 1, 0));
 		for (int i = 0; i < 4; i++) Piece(Child("g", row, new Vector3(0.5f - 0.4f * i, 0, 0)), Vector3.zero, 0.3f);
@@ -134,7 +134,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J19_AStillTapBreaksTheTappedGroupAndTheOneBehindAndFiresTheBullet() {
+	public void AStillTapBreaksTheTappedGroupAndTheOneBehindAndFiresTheBullet() {
 		GameObject cam = MainCamera(new Vector3(5, 1, 0), new Vector3(0, 270, 0));
 		DSYSTouch d = With<DSYSTouch>(cam);
 		GameObject prefab = Root("Bullet", Vector3.zero);
@@ -181,7 +181,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J20_TheEarlierMenuCameraRunsTheMenuTheLineTheRoundThePauseAndBack() {
+	public void TheEarlierMenuCameraRunsTheMenuTheLineTheRoundThePauseAndBack() {
 		GameObject mainM = Root("MainM", new Vector3(0, 5, 0));
 		Button("Start", mainM, new Vector3(-1, -1, 4));
 		GameObject exit = Button("Exit", mainM, new Vector3(1, -1, 4));
@@ -252,7 +252,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J21_ListTestSloBreaksOnlyInSlowMotionAndListEVO2DropsTheFloorsAbove() {
+	public void ListTestSloBreaksOnlyInSlowMotionAndListEVO2DropsTheFloorsAbove() {
 		Viewer();
 		GameObject fig = Body<ListTestSlo>();
 		Piece(Child("g", Child("6", fig, new Vector3(0, 0.6f, 0)), Vector3.zero), Vector3.zero);
@@ -304,7 +304,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J22_BodiesHittingAStructureFastBreakThePiecesAtTheContact() {
+	public void BodiesHittingAStructureFastBreakThePiecesAtTheContact() {
 		Viewer();
 		GameObject b = Building(4, 0);
 		b.SetActive(true);
@@ -320,7 +320,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J23_SmallPlayHelpersDoTheirWork() {
+	public void SmallPlayHelpersDoTheirWork() {
 		GameObject cam = MainCamera(new Vector3(0, 1, -5), Vector3.zero);
 		GameObject root = Root("Helpers", Vector3.zero);
 		GameObject pusher = Child("pusher", root, new Vector3(10, 0, 0));
@@ -411,7 +411,7 @@ public class Setups : Game {
 	}
 
 	[Fact]
-	public void J24_EditorHelpersActWhenTheirFlagIsSet() {
+	public void EditorHelpersActWhenTheirFlagIsSet() {
 		GameObject model = Root("Model", Vector3.zero);
 		GameObject grp = Child("grp", model, Vector3.zero);
 		GameObject nesu = Child("Nesu", model, Vector3.zero);
